@@ -17,14 +17,19 @@ public enum SHOP_TYPE {
   CHR_SKILL,
   GAME_PAY,
   PET_BODY,
+  DISPOSABLE_ITEM,
+  PET_RESU,
 }
 /// <summary>
-/// MAX marks the count of currencies and is not a valid currency.
+/// COIN, DRAGONBALL and JOOMUCK are 1, 2 and 3: (int)pay picks the currency icon in
+/// Util_Game.Get_ItemSpriteName.
 /// </summary>
 public enum PAY_TYPE {
+  NONE,
   COIN,
-  RUBY,
-  MAX,
+  DRAGONBALL,
+  JOOMUCK,
+  CASH,
 }
 public enum PAY_ATTRIBUTE {
   NONE,

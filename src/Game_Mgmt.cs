@@ -39,14 +39,14 @@ public class Game_Mgmt : MonoBehaviour {
     private void Update() {
         if( BaseGame.isPause ) { return; }
         if( BaseGame.game_state == GAME_STATE.GAME || BaseGame.isTutorial ) {
-            // Frame counter that staggers work. Distance and the time mission update every 3rd
-            // frame. The score UI and the distance/score missions refresh once the counter passes
-            // 5, which then resets it to 0.
+            // Frame counter that staggers work. Distance updates every 3rd frame, the time mission
+            // every frame. The score UI and the distance/score missions refresh once the counter
+            // passes 5, which then resets it to 0.
             m_reviewCnt++;
             if( m_reviewCnt%3 == 0 ) {
                 Update_DistanceScore();
-                Update_MissionTime();
             }
+            Update_MissionTime();
             // Fever runs every frame, so the gauge drains smoothly and the fever end is not
             // delayed by the staggering.
             Update_FeverTime();

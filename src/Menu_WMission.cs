@@ -168,11 +168,11 @@ public class menu_wmission : MonoBehaviour {
 			// the item and refreshes the top panel.
 			if(Data_NetWork.Instance.achrwdata.GOT)
 			{
-				menu_popup.instance.Set_PopupText(MESSAGE_PSTATE.ONLY_MESSAGE,Text_Game.text[(int)TEXT_DEF.TEXT_005]);
+				menu_popup.instance.Set_PopupText(MESSAGE_PSTATE.ONLY_MESSAGE,Text_Game.text[TEXT_DEF.TEXT_005]);
 			}
 			else if(Data_NetWork.Instance.achrwdata.SHOPDATA.ITID > 0)
 			{
-				string temptext = string.Format(Text_Game.text[(int)TEXT_DEF.TEXT_004],
+				string temptext = string.Format(Text_Game.text[TEXT_DEF.TEXT_004],
 				                                Util_Game.Get_ItemName(Data_NetWork.Instance.achrwdata.SHOPDATA.ITID),
 				                                Data_NetWork.Instance.achrwdata.SHOPDATA.ITCNT,
 				                                Text_Game.Get_Unit(Data_NetWork.Instance.achrwdata.SHOPDATA.ITID));

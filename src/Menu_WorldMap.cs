@@ -157,7 +157,8 @@ public class menu_worldmap : MonoBehaviour {
 
                     if (Data_NetWork.Instance.mainrankinfo[i].texture == null)
                     {
-                        StartCoroutine(load_Image(worldinfo[worldindex].texture, Data_NetWork.Instance.mainrankinfo[i].imgurl));
+                        // The download is written into worldinfo and the rank entry inside load_Image.
+                        StartCoroutine(load_Image(worldindex, Data_NetWork.Instance.mainrankinfo[i]));
                     }
                     worldinfo[worldindex].texture = Data_NetWork.Instance.mainrankinfo[i].texture;
                 }
@@ -166,9 +167,9 @@ public class menu_worldmap : MonoBehaviour {
 
     }
 
-    IEnumerator load_Image(Texture2D _texture, string _img_url)
+    IEnumerator load_Image(int _index, RankFrindInfo _info)
     {
-        WWW www = new WWW(_img_url);
+        WWW www = new WWW(_info.imgurl);
         float elapsedTime = 0.0f;
 
         while (!www.isDone)
@@ -185,11 +186,11 @@ public class menu_worldmap : MonoBehaviour {
         // Error
         if ((!www.isDone) || (false == string.IsNullOrEmpty(www.error)))
         {
-            _texture = Util_Game.Get_NormalImg();
+            worldinfo[_index].texture = _info.texture = Util_Game.Get_NormalImg();
             yield break; // Error
         }
 
-        _texture = www.texture;
+        worldinfo[_index].texture = _info.texture = www.texture;
         www.Dispose();
         www = null;
 
@@ -209,7 +210,7 @@ public class menu_worldmap : MonoBehaviour {
 		case WOLRDMAP_STATE.REVIEW_POPUP:
 			// Popup_EndEvent removes this handler, so each prompt subscribes once.
 			menu_popup.instance.successEvent += new menu_popup.EndEvent(Popup_EndEvent);
-			Data_NetWork.Instance.popupmessagetext = string.Format(Text_Game.text[(int)TEXT_DEF.TEXT_003]);
+			Data_NetWork.Instance.popupmessagetext = string.Format(Text_Game.text[TEXT_DEF.TEXT_003]);
 			menu_popup.instance.Set_PopupText(MESSAGE_PSTATE.CONFORM_MESSAGE,Data_NetWork.Instance.popupmessagetext);
 			break;
 		case WOLRDMAP_STATE.REVIEW_WEBVIEW:
@@ -233,7 +234,7 @@ public class menu_worldmap : MonoBehaviour {
 				int itemid = Data_NetWork.Instance.reviewdata.ITID;
 				int itemcnt = Data_NetWork.Instance.reviewdata.ITCNT;
 
-				string temptext = string.Format(Text_Game.text[(int)TEXT_DEF.TEXT_004],
+				string temptext = string.Format(Text_Game.text[TEXT_DEF.TEXT_004],
 				                                Util_Game.Get_ItemName(itemid),
 				                                itemcnt, Text_Game.Get_Unit(itemid));
 				

@@ -11,10 +11,6 @@ public class Title_Control : MonoBehaviour {
 	public UISprite back_img;
 	TITLE_STATE m_state;
 	List<SendFail_Info> m_sendfail;
-	void OnDestroy(){
-		if(m_sendfail != null)
-			m_sendfail.Clear();
-	}
 	void Start () {
 		float _ratio =  (float)Screen.height / (float)Screen.width;
 		// For screens of about 3:4, the background height is stretched to 620 units.

@@ -140,6 +140,10 @@ public class Util : MonoBehaviour
                 iTween.PunchScale(_obj, iTween.Hash("amount",new Vector3(0.5f,0.5f,0),"time",0.2f));
         }
     }
+    public static void Move_Panel(GameObject _obj, bool _isView)
+    {
+        Move_Panel(_obj, _isView, false);
+    }
 
     public static void Move_Panel(string _str, Vector3 _pos)
     {

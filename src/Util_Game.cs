@@ -525,11 +525,12 @@ public class Util_Game : MonoBehaviour
 	}
 	public static float Get_PetFeverTime(int _itemindex)
 	{
-		// temp is the pet slot (index minus 700), and it is that slot's level that is looked up.
+		// temp is the pet slot (index minus 700); the cloud pet (slot 0) lengthens fever by its
+		// level's ability.
 		int temp = _itemindex - 700;
 		float time = Get_UseTime(_itemindex);
 
-		if( temp == 700)
+		if( temp == 0)
 			time = Get_Ability(_itemindex, Get_PetLevel(temp));
 
 		// Item slot 0 on the selected character extends fever time by ability of item 500 at that

@@ -1078,8 +1078,8 @@ public class chr_script : MonoBehaviour
             pet_value_count += Time.deltaTime;
 
             // Pet effects trigger about once per second of fever: the crane refills m_petvalue
-            // percent of the glide maximum, and the tiger heals 1 energy and adds glide scaled
-            // from the energy maximum.
+            // percent of the glide maximum, and the tiger heals m_petvalue percent of the energy
+            // maximum.
             if(pet_value_count>=0.95f)
             {
                 pet_value_count = 0;
@@ -1089,8 +1089,7 @@ public class chr_script : MonoBehaviour
                         Change_JumpStay(Get_JumpStayMax() * m_petvalue * 0.01f);
                         break;
                     case PET_TYPE.TIGER:
-                        Change_Energe(1);
-                        Change_JumpStay(m_energe_Max * m_petvalue * 0.01f);
+                        Change_Energe(m_energe_Max * m_petvalue * 0.01f);
                         break;
                 }
             }
@@ -1288,7 +1287,7 @@ public class chr_script : MonoBehaviour
 
     void Chr_CollderTriggerEvent(SmoothMoves.ColliderTriggerEvent triggerEvent)
     {
-        if (triggerEvent.triggerType != SmoothMoves.ColliderTriggerEvent.TRIGGER_TYPE.OnTriggerEnter || BaseGame.isPause || BaseGame.isGameEnd)
+        if (triggerEvent.triggerType != SmoothMoves.ColliderTriggerEvent.TRIGGER_TYPE.ENTER || BaseGame.isPause || BaseGame.isGameEnd)
             return;
         if (Util.Check_DamageObj(triggerEvent.otherCollider.tag) || Util.Check_DamageObj(triggerEvent.otherCollider.name))
         {

@@ -223,14 +223,14 @@ public class game_cannon : MonoBehaviour {
 	{
 
 		// A bomb collider entering the "holl" bone opens the cannon.
-		if(triggerEvent.otherCollider.name == "Bomb_Collier" && triggerEvent.boneName =="holl" && triggerEvent.triggerType == ColliderTriggerEvent.TRIGGER_TYPE.COLLIDER_TRIGGER_ENTER){
+		if(triggerEvent.otherCollider.name == "Bomb_Collier" && triggerEvent.boneName =="holl" && triggerEvent.triggerType == ColliderTriggerEvent.TRIGGER_TYPE.ENTER){
 
 			Change_State(m_type,CANNON_STATE.OPEN);
 
 		}else if(Util.Check_ChrCrash(triggerEvent.otherCollider.tag) || Util.Check_ChrCrash(triggerEvent.otherCollider.name)){
 
 			if(triggerEvent.boneName =="npc_body"){
-				if (triggerEvent.triggerType == ColliderTriggerEvent.TRIGGER_TYPE.COLLIDER_TRIGGER_ENTER)
+				if (triggerEvent.triggerType == ColliderTriggerEvent.TRIGGER_TYPE.ENTER)
 				{
 					// The check stops repeated character hits from replaying the hit animation and
 					// scoring again.

@@ -11,7 +11,7 @@ public class item_invate : MonoBehaviour {
 
     public void Send_ItemBtn() {
         // Clicks in any other menu state are ignored.
-        if (menu_invate.Instance.Get_State() == MENU_STATE.STATE_NORMAL) // 조건을 만족하면 메세지 보내기
+        if (menu_invate.Instance.Get_State() == INVATE_STATE.INIT) // 조건을 만족하면 메세지 보내기
             menu_invate.Instance.Send_Message(this);            
     }
 

@@ -127,7 +127,7 @@ public class menu_attend : MonoBehaviour
 					
 					string _str = string.Format(Text_Game.text[TEXT_DEF.TEXT_004], Util_Game.Get_ItemName(_itemid), _itemvalue, Text_Game.Get_Unit(_itemid));
 					menu_popup.instance.Set_PopupText(MESSAGE_PSTATE.ONLY_MESSAGE, _str);
-					Util_Game.Check_PetUnlock(PCOUNT_TYPE.CHR_LEVEL, _Index);
+					Util_Game.Check_PetUnlock(PCOUNT_TYPE.ATTEND, _Index + 1);
 				}
 				Change_State(ATTEND_STATE.INIT);
 				break;

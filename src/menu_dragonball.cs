@@ -183,6 +183,12 @@ public class menu_dragonball : MonoBehaviour
 			Bill_Manager.QueryInventory_Item();
 			break;
 		case ORB_TYPE.SERVER_FAIL :
+			// The report is kept for the title to resend at the next login, as NET_SENDFAIL tells.
+			SendFail_Info _sendfail = new SendFail_Info();
+			_sendfail.param0 = Network_Mgmt.Instance.param[0];
+			_sendfail.param1 = Network_Mgmt.Instance.param[1];
+			SaveLoad.instance.Get_SendFail().Add(_sendfail);
+			SaveLoad.instance.Save_Data();
 			Change_State(ORB_TYPE.INIT);
 			Util_Game.Set_LoadingImg(false);
 			menu_popup.instance.Set_Popup(MESSAGE_PSTATE.NET_SENDFAIL);

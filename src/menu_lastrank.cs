@@ -178,7 +178,7 @@ public class menu_lastrank : MonoBehaviour {
                 // popup
                 if (Data_NetWork.Instance.weekrwdata.SHOPDATA.ITID > 0)
                 {
-                    string message = string.Format(Text_Game.text[(int)TEXT_DEF.TEXT_004], Util_Game.Get_ItemName(Data_NetWork.Instance.weekrwdata.SHOPDATA.ITID), Data_NetWork.Instance.weekrwdata.SHOPDATA.ITCNT, Text_Game.Get_Unit(Data_NetWork.Instance.weekrwdata.SHOPDATA.ITID));
+                    string message = string.Format(Text_Game.text[TEXT_DEF.TEXT_004], Util_Game.Get_ItemName(Data_NetWork.Instance.weekrwdata.SHOPDATA.ITID), Data_NetWork.Instance.weekrwdata.SHOPDATA.ITCNT, Text_Game.Get_Unit(Data_NetWork.Instance.weekrwdata.SHOPDATA.ITID));
                     menu_popup.instance.Set_PopupText(MESSAGE_PSTATE.ONLY_MESSAGE, message);
                 }
 

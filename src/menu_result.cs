@@ -143,7 +143,7 @@ public class menu_result : MonoBehaviour {
 		
 		for ( int i = 0 ; i < 2 ; i++ )
 		{
-			if ( BaseGame.mission[i].type == MISSION_TYPE_GAME.NULL )
+			if ( BaseGame.mission[i].type == MISSION_TYPE.S_NULL )
 			{
 				mission_obj[i].SetActive ( false );
 			}

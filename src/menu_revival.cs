@@ -74,11 +74,11 @@ public class menu_revival : MonoBehaviour
 		if (m_free_type == FREEITEM_TYPE.NONE)
 		{
 			m_free_btn.isEnabled = false;
-			Util.Ngui_ChildAlpha(m_free_btn.gameObject, state: false);
+			Util.Ngui_ChildAlpha(m_free_btn.gameObject, false);
 			return;
 		}
 		m_free_btn.isEnabled = true;
-		Util.Ngui_ChildAlpha(m_free_btn.gameObject, state: true);
+		Util.Ngui_ChildAlpha(m_free_btn.gameObject, true);
 		System.Collections.Generic.List<Friend> friendList;
 		if (m_free_type == FREEITEM_TYPE.INVATE)
 		{
@@ -108,7 +108,7 @@ public class menu_revival : MonoBehaviour
 		{
 			m_free_type = FREEITEM_TYPE.NONE;
 			m_free_btn.isEnabled = false;
-			Util.Ngui_ChildAlpha(m_free_btn.gameObject, state: false);
+			Util.Ngui_ChildAlpha(m_free_btn.gameObject, false);
 		}
 	}
 
@@ -136,11 +136,11 @@ public class menu_revival : MonoBehaviour
 			menu_popup.instance.successEvent += Popup_EndEvent;
 			if (m_free_type == FREEITEM_TYPE.INVATE)
 			{
-				Util_Game.Set_KaKaoPopupText(m_free_name.text, isInvate: true);
+				Util_Game.Set_KaKaoPopupText(m_free_name.text, true);
 			}
 			else
 			{
-				Util_Game.Set_KaKaoPopupText(m_free_name.text, isInvate: false);
+				Util_Game.Set_KaKaoPopupText(m_free_name.text, false);
 			}
 			menu_popup.instance.Set_PopupText(MESSAGE_PSTATE.CONFORM_MESSAGE, Data_NetWork.Instance.popupmessagetext);
 			break;

@@ -1,0 +1,47 @@
+// Stand-in for NGUI's UIButtonColor, UIButton and UIButtonMessage: button colors and enabled state, and the message a click or press sends.
+using UnityEngine;
+
+public class UIButtonColor : MonoBehaviour
+{
+	public Color defaultColor = Color.white;
+	public Color hover = new Color(0.6f, 1f, 0.2f, 1f);
+	public Color pressed = new Color(0.5f, 0.5f, 0.5f, 1f);
+}
+
+public class UIButton : UIButtonColor
+{
+	public bool isEnabled = true;
+
+	// Shows the default color, or grey when disabled, on the button's widget.
+	public void UpdateColor(bool shouldBeEnabled, bool immediate)
+	{
+		UIWidget w = gameObject.GetComponentInChildren<UIWidget>();
+		if (w != null) w.color = shouldBeEnabled ? defaultColor : new Color(0.5f, 0.5f, 0.5f, 1f);
+	}
+}
+
+public class UIButtonMessage : MonoBehaviour
+{
+	public enum Trigger { OnClick, OnPress, OnRelease }
+
+	public GameObject target;
+	public string functionName;
+	public Trigger trigger = Trigger.OnClick;
+
+	void OnClick()
+	{
+		if (enabled && trigger == Trigger.OnClick) Send();
+	}
+
+	void OnPress(bool isPressed)
+	{
+		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
+	}
+
+	// Sends functionName, with this button's object, to the target (or this object).
+	void Send()
+	{
+		if (string.IsNullOrEmpty(functionName)) return;
+		(target != null ? target : gameObject).SendMessage(functionName, gameObject);
+	}
+}
