@@ -16,10 +16,25 @@ public static partial class Scenes
 		result.m_btn_Tranform = new Transform[4];
 		for (int i = 0; i < 4; i++)
 		{
-			result.m_btn_Object[i] = Add<UIButton>(result.gameObject, "m_btn_Object" + i).gameObject;
-			result.m_btn_Tranform[i] = result.m_btn_Object[i].transform;
+			GameObject slot = result.m_btn_Object[i] = Add<UIButton>(result.gameObject, "m_btn_Object" + i).gameObject;
+			result.m_btn_Tranform[i] = slot.transform;
+			Sprites(slot, "01_item_patton", "01_item_popup", "00_item_img", "02_item_sale_bg");
+			Labels(slot, "00_item_text_cnt", "00_item_text_name", "03_text_sales_value");
 		}
 		Fill(result);
+		// What every run's result reads by name: score, stage, missions, rewards and coin totals.
+		Labels(result.gameObject, "13_result_text_score", "12_result_text_stage", "32_result_get_game_coin", "31_result_get_game_dragonball",
+			"34_result_get_star_coin", "34_result_get_star_dragonball", "35_result_coin_total_value");
+		Sprites(result.gameObject, "36_result_mission_mark");
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject mission = Obj("60_mission_" + i, result.gameObject);
+			Labels(mission, "00_result_mission_sub1", "00_result_mission_sub2");
+			Sprites(mission, "00_result_mission_check", "21_mission_success_frame");
+			GameObject item = Obj("61_item_" + i, result.gameObject);
+			Labels(item, "00_result_clear_item_cnt");
+			Sprites(item, "00_result_clear_item");
+		}
 		GameObject[] shops = Shops(ui);
 		uc.m_uiObj = new GameObject[]
 		{
@@ -255,7 +270,8 @@ public static partial class Scenes
 
 	// The tutorial's course, laid in the scene (the tutorial loads no map chunks): front and back
 	// roads, the walls of the punch lesson, and the zones named as Tutorial_Control.Set_ChaneEvnet
-	// takes them, spaced for a run of about 0.25 per step.
+	// takes them, spaced for a run of about 0.25 per step. The last two lie on the back road, where
+	// the warp lesson leads; missing the warp meets the warp lesson's zone again.
 	static void Course()
 	{
 		GameObject course = Root("Tutorial_Map");
@@ -264,13 +280,13 @@ public static partial class Scenes
 		Wall(course, "wall").transform.localPosition = new Vector3(40f, 0f, 0f);
 		Wall(course, "wall").transform.localPosition = new Vector3(43f, 0f, 0f);
 		string[] zones = { "TUTORIAL_2_0", "TUTORIAL_5", "TUTORIAL_6", "TUTORIAL_8", "TUTORIAL_9", "TUTORIAL_14", "TUTORIAL_17", "TUTORIAL_18" };
-		float[] at = { 36f, 47f, 54f, 62f, 72f, 90f, 110f, 120f };
+		float[] at = { 36f, 47f, 54f, 62f, 72f, 92f, 42f, 46f };
 		for (int i = 0; i < zones.Length; i++)
 		{
 			GameObject zone = Tagged(course, zones[i], "event");
-			zone.transform.localPosition = new Vector3(at[i], 0f, 0f);
+			zone.transform.localPosition = new Vector3(at[i], 0f, i < 6 ? 0f : 5f);
 			zone.AddComponent<game_event>();
-			Box(zone, null, Vector3.zero, new Vector3(0.5f, 2f, 1f));
+			Box(zone, null, Vector3.zero, new Vector3(0.5f, 2f, 12f));   // deep enough for both layers
 		}
 	}
 }

@@ -23,6 +23,27 @@ public static partial class Scenes
 		chr.item_obj = Objs(chr.gameObject, "item_obj", 4);
 		chr.skill_obj = Objs(chr.gameObject, "skill_obj", 4);
 		Fill(chr);
+		// What Init_Chracter finds by name (the buy button, the character's info) and each slot's widgets.
+		GameObject chrInfo = Obj("00_menu_chr_info", chr.gameObject);
+		Labels(chrInfo, "06_chr_info_lv_value", "07_chr_info_hp_value");
+		Sprites(chrInfo, "06_chr_info_lv_bg01", "06_chr_info_lv_bg02", "06_chr_info_lv_img", "08_chr_icon_lock");
+		Obj("00_menu_chr_back", chr.gameObject);
+		Add<UIButton>(chr.gameObject, "70_main_buy_btn");
+		Labels(chr.gameObject, "70_main_buy_font");
+		Sprites(chr.gameObject, "70_main_buy_item");
+		foreach (GameObject slot in chr.item_obj)
+		{
+			Obj("20_main_item_rock", slot);
+			Add<UISlider>(slot, "10_main_item_gauge");
+			Labels(slot, "10_main_item_lv_value");
+			Sprites(slot, "05_main_item_img");
+		}
+		foreach (GameObject slot in chr.skill_obj)
+		{
+			Obj("20_main_skill_rock", slot);
+			Add<UISlider>(slot, "10_main_skill_gauge");
+			Labels(slot, "10_main_skill_lv_value");
+		}
 
 		menu_message message = Panel<menu_message>(ui, "16_menu_message");
 		message.m_item_obj = Row<item_message>(rows, "message_item");
@@ -30,6 +51,13 @@ public static partial class Scenes
 
 		menu_wmission wmission = Panel<menu_wmission>(ui, "17_menu_wmission");
 		wmission.gameobj = Objs(wmission.gameObject, "gameobj", 5);   // the weekly goals
+		foreach (GameObject goal in wmission.gameobj)
+		{
+			Sprites(goal, "01_mission_state_check", "06_mission_btn_disable", "07_mission_item_img");
+			Labels(goal, "03_mission_title_text", "04_mission_sub_text", "05_mission_gauge_value", "07_mission_item_value");
+			Add<UIButton>(goal, "10_mission_btn_get");
+			Add<UISlider>(goal, "05_mission_gauge");
+		}
 
 		menu_lastrank lastrank = Panel<menu_lastrank>(ui, "18_menu_ranklast");
 		lastrank.m_item_obj = Row<item_lastrank>(rows, "lastrank_item");
@@ -56,6 +84,16 @@ public static partial class Scenes
 		menu_pet pet = Panel<menu_pet>(ui, "21_shop_pet");
 		pet.pet_object = Objs(pet.gameObject, "pet_object", 6);
 		Fill(pet);
+		// What InIt_Pet finds by name (the buy button and its texts) and each pet's widgets.
+		Add<UIButton>(pet.gameObject, "70_main_pet_btn");
+		Sprites(pet.gameObject, "70_main_pet_item");
+		Labels(pet.gameObject, "21_main_pet_sub", "70_main_pet_price", "70_main_pet_font");
+		foreach (GameObject p in pet.pet_object)
+		{
+			Labels(p, "11_main_pet_sub_text", "04_main_pet_lv_value");
+			Sprites(p, "04_main_pet_lv_back", "20_main_pet_lock", "10_main_pet_equip1", "10_main_pet_equip2");
+			Obj("20_main_pet_lock_chain", p);
+		}
 
 		menu_worldmap map = Panel<menu_worldmap>(ui, "30_world_map");
 		map.stage_info = new menu_stage[40];   // BaseGame.stage_max
@@ -122,6 +160,7 @@ public static partial class Scenes
 	{
 		menu_dragonball orbs = Panel<menu_dragonball>(ui, "22_shop_dragonball");
 		orbs.obj_item = Objs(orbs.gameObject, "obj_item", 6);   // orb packs 101-106
+		foreach (GameObject o in orbs.obj_item) Labels(o, "00_shop_dragonball_text", "01_shop_dragonball_price", "02_shop_dragonball_cnt");
 		return new GameObject[] { orbs.gameObject, Panel<menu_joomuck>(ui, "23_shop_joomuck").gameObject, Panel<menu_coin>(ui, "24_shop_coin").gameObject };
 	}
 }

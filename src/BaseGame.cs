@@ -98,20 +98,9 @@ public static class BaseGame
 		isGameEnd = false;
 	}
 
-	// 씬 변경 전: 지난 씬의 객체를 놓는다
+	// 씬 변경 전: 지난 판의 상태를 지운다 (지난 씬의 객체는 파괴되어 null로 읽힌다)
 	public static void clearGlobalData()
 	{
-		uicontrol = null;
-		uigamecontrol = null;
-		gamecontrol = null;
-		gameui = null;
-		bgcontrol = null;
-		boardcontrol = null;
-		garbagecontrol = null;
-		luckbagcontrol = null;
-		effectfont = null;
-		chrscript = null;
-		tutorialcontrol = null;
 		isPause = false;
 		isfever = false;
 		gamespeed = 0;

@@ -110,18 +110,14 @@ public class menu_chr : MonoBehaviour {
 		}
 		
 		void	Set_Indicator(){
-				// PET_RESU is never staged here, but buyinfo[0] may still hold it from another
-				// screen; the indicator is then hidden instead of placed.
-				if(BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.PET_RESU)
+				// A character has no item or skill slot, so the indicator is hidden instead of placed.
+				if(BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.CHR_BODY)
 				{
 						this.indicator_sprite.alpha = 0.0f;	
 						return;
 				}	
 				
 				Vector3	tmp_pos;
-				// After Set_Chr the type is CHR_BODY, which takes the skill branch. The indicator
-				// then sits on skill_obj[m_select_index], where m_select_index equals the
-				// character index.
 				if(BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.CHR_ITEM)
 				{
 						tmp_pos = this.item_obj[this.m_select_index].transform.position;
@@ -290,7 +286,7 @@ public class menu_chr : MonoBehaviour {
 				{
 						this.m_buy_img_font.text = Text_Game.text[TEXT_DEF.TEXT_BUY];
 				}
-				else if(BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.PET_RESU)
+				else if(BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.CHR_BODY)
 				{
 						this.m_buy_img_font.text = Text_Game.text[TEXT_DEF.TEXT_TRANING];
 				}
@@ -299,7 +295,7 @@ public class menu_chr : MonoBehaviour {
 						this.m_buy_img_font.text = Text_Game.text[TEXT_DEF.TEXT_UPGRADE];
 				}
 				
-				if(BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.PET_RESU)
+				if(BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.CHR_BODY)
 				{
 						// A level above item_lv_max-1 means the maximum is reached and further
 						// upgrades are refused.

@@ -14,6 +14,7 @@ public class menu_dragonball : MonoBehaviour
 	public void Show_Dragonball()
 	{
 		Util.Move_Panel(this.gameObject,true,true);
+		Set_InitDragonball();
 
 		// Billing callbacks are static events, so every handler added here must be removed in
 		// Hide_Dragonball, or a hidden panel keeps reacting to later purchases.

@@ -115,8 +115,7 @@ public class menu_message : MonoBehaviour {
 		
 		Util.SendMessage_UiPanel("10_menu_top","Init_Top");
 		// The bottom bar's mail badge follows MAILCNT.
-		if(Data_NetWork.Instance.logindata.MAILCNT > 0)
-			Data_NetWork.Instance.logindata.MAILCNT--;
+		Data_NetWork.Instance.logindata.MAILCNT--;
 		Util.SendMessage_UiPanel("11_menu_bottom","Init_Bottom");
 	}
 	

@@ -28,7 +28,9 @@ public class menu_mission : MonoBehaviour {
 		_sub.gameObject.SetActive ( _mission.type != MISSION_TYPE.S_NULL );
 		if ( _mission.type == MISSION_TYPE.S_NULL ) return;
 		_title.text = Text_Game.Get_MissionTitle ( _mission.type );
-		_sub.text = Util_Game.Get_MissionSub ( _mission.type, 0, _mission.type_goal );
+		// As on the HUD: a limit mission shows its whole limit, the others 0 of the goal.
+		bool _islimit = _mission.type == MISSION_TYPE.S_TIME_LIMITE || _mission.type == MISSION_TYPE.S_DISTANCE_LIMITE;
+		_sub.text = Util_Game.Get_MissionSub ( _mission.type, _islimit ? _mission.type_goal : 0, _mission.type_goal );
 	}
 
 	// The close button's message.

@@ -91,11 +91,14 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>Launches the game from the splash with the given Kakao settings and goes through the title as a
-	/// player does (terms accepted, Kakao login pressed; skipped when logged in before) until the menu scene opens.</summary>
+	/// player does (terms accepted, Kakao login pressed; skipped when logged in before) until the menu scene opens
+	/// and its first requests (ranking, friends, attendance) are answered.</summary>
 	protected static void LoginToMenu(string kakao = Me)
 	{
 		Launch(kakao);
 		Until(InMenu, 6000);
+		Run(1);
+		Until(() => Network_Mgmt.Instance.get_netprocess() != NET_PROCESS.START);
 	}
 
 	/// <summary>Launches the game from the splash; when the title shows the terms (not logged in before), accepts

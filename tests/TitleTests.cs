@@ -38,7 +38,7 @@ public class TitleTests : GameTest
 		server.Notice.TX = "Closed for works";
 		KakaoSettings.Set(Me);
 		Load(0);
-		Until(() => Get<menu_urlview>("52_menu_urlview").m_label.text == "Closed for works");
+		Until(() => Find("52_menu_urlview")?.GetComponent<menu_urlview>().m_label.text == "Closed for works");
 		Run(100);
 		Assert.False(Shown("00_game_terms "));
 		Assert.Equal(new[] { "/acc/notice" }, Paths());
@@ -92,7 +92,7 @@ public class TitleTests : GameTest
 		Assert.Equal(3, d.chr_data[1].level);
 		Assert.Equal(2, d.pet_level[2]);
 		Assert.Equal(4, d.menuitem_buy[3]);
-		Stage_Info stage = new SaveLoad().Get_Stage()[1];
+		Stage_Info stage = SaveLoad.instance.Get_Stage()[1];
 		Assert.Equal(6000, stage.score);
 		Assert.Equal(2, stage.star);
 
@@ -186,25 +186,32 @@ public class TitleTests : GameTest
 	[Fact]
 	public void Job50_a_request_shows_the_spinner_times_out_at_9_s_and_OK_retries()
 	{
+		server.Hang.Add("/acc/login");
+		Launch();
+		// The hung request holds every frame for wwwWait: short waits, and half-second frames while it hangs.
 		float wait = EngineHost.wwwWait;
-		EngineHost.wwwWait = 0.002f;   // the hung request would hold every frame
+		EngineHost.wwwWait = 0.05f;
+		EngineHost.step = 0.5f;
 		try
 		{
-			server.Hang.Add("/acc/login");
-			Launch();
 			Until(() => Paths().Contains("/acc/login"));
 			Assert.True(Shown("51_menu_loading"));
-			Run(440);
+			Run(16);
 			Assert.True(Shown("51_menu_loading"));
 			Assert.Equal(MESSAGE_PSTATE.INIT, Popup());
-			Until(() => Popup() == MESSAGE_PSTATE.NET_NOTCONNECT, 20);
+			Until(() => Popup() == MESSAGE_PSTATE.NET_NOTCONNECT, 3);
 			Assert.False(Shown("51_menu_loading"));
+			EngineHost.step = 0.02f;
 			lock (server) server.Hang.Clear();
 			Find("50_menu_popup").SendMessage("Set_Ok");
 			Until(InMenu);
 			Assert.Equal(2, Paths().Count(p => p == "/acc/login"));
 		}
-		finally { EngineHost.wwwWait = wait; }
+		finally
+		{
+			EngineHost.wwwWait = wait;
+			EngineHost.step = 0.02f;
+		}
 	}
 
 	[Theory]
