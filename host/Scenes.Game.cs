@@ -162,7 +162,15 @@ public static partial class Scenes
 		GameObject p = g.gameObject;
 		g.m_gameitem = Many<UISprite>(p, "m_gameitem", 7);   // stage items 510-516
 		g.m_gameskill = Many<UIButton>(p, "m_gameskill", 4);
-		foreach (UIButton b in g.m_gameskill) Add<UISlider>(b.gameObject, "gauge");
+		GameObject hero = roots.Find(r => r.name == "Chr_Control").transform.Find("Chr").gameObject;
+		for (int i = 0; i < 4; i++)
+		{
+			Add<UISlider>(g.m_gameskill[i].gameObject, "gauge");
+			// A skill button's tap calls the hero's skill of its slot.
+			UIButtonMessage message = g.m_gameskill[i].gameObject.AddComponent<UIButtonMessage>();
+			message.target = hero;
+			message.functionName = "Action_Skill_" + (i + 1);
+		}
 		g.m_game_star = Many<UISprite>(p, "m_game_star", 3);
 		Fill(g);
 		foreach (string n in new[] { "01_hp_gauge", "02_jump_gauge", "03_fever_gauge" }) Add<UISlider>(p, n);

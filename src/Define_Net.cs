@@ -88,14 +88,12 @@ public static class Util_Network {
   }
 
   /// <summary>
-  /// User ids of the Kakao friends who play; empty, never null.
+  /// User ids of the Kakao friends who play.
   /// </summary>
   public static string[] Get_FriendsId() {
     List<string> ids = new List<string>();
-    if (KakaoFriends.Instance.appFriends != null) {
-      foreach (Friend friend in KakaoFriends.Instance.appFriends) {
-        ids.Add(friend.userid);
-      }
+    foreach (Friend friend in KakaoFriends.Instance.appFriends) {
+      ids.Add(friend.userid);
     }
     return ids.ToArray();
   }

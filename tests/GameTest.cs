@@ -132,6 +132,18 @@ public abstract class GameTest : IDisposable
 		return go != null && go.transform.localPosition.x == 0;
 	}
 
+	/// <summary>Logs in with today's attendance taken and waits until the main menu is idle (last week's ranking checked).</summary>
+	protected void LoginIdle()
+	{
+		server.UserOf("u1").AttendDay = server.Clock().Date;
+		LoginToMenu();
+		Until(() => SaveLoad.instance.Get_Data().lastweekData == Data_NetWork.Instance.logindata.WK && menu_main.Instance.Get_State() == MAINMENU_STATE.WAIT);
+	}
+
+	protected static void Popup(string button) => Find("50_menu_popup").SendMessage(button);
+
+	protected static string Text(string path) => Get<UILabel>(path).text;
+
 	protected static GameObject Find(string path) => GameObject.Find(path);
 
 	protected static T Get<T>(string path) where T : Component => GameObject.Find(path).GetComponent<T>();

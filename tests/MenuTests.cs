@@ -41,7 +41,6 @@ public class MenuTests : GameTest
 	// The main menu once its ranking is shown and last week's ranking (nobody played) has closed itself.
 	static void Settle() => Until(() => SaveLoad.instance.Get_Data().lastweekData == Data_NetWork.Instance.logindata.WK && Find("000_item_rank_list") != null);
 
-	static string Text(string path) => Get<UILabel>(path).text;
 
 	[Fact]
 	public void Job10_main_menu_ranks_friends_and_sends_a_fist()

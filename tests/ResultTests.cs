@@ -124,7 +124,6 @@ public class ResultTests : GameTest
 		Assert.Equal(server.UserOf("u1").Coins, Util_Game.Get_Coin());
 	}
 
-	static string Text(string path) => Get<UILabel>(path).text;
 
 	// A run of the stage with a coin mission (30) as the week's stage missions hold it and a
 	// double-glide item in stock: some 7000 run, three gold coins picked up when it should pass,

@@ -8,17 +8,7 @@ public class RewardTests : GameTest
 {
 	GameServer.User Me1 => server.UserOf("u1");
 
-	// Logs in with today's attendance already taken, and waits until the main menu is idle
-	// (last week's ranking checked and closed).
-	void LoginIdle()
-	{
-		Me1.AttendDay = server.Clock().Date;
-		LoginToMenu();
-		Until(() => SaveLoad.instance.Get_Data().lastweekData == Data_NetWork.Instance.logindata.WK && menu_main.Instance.Get_State() == MAINMENU_STATE.WAIT);
-	}
-
 	static string PopupText() => Get<UILabel>("popup_message/00_popup_text_sub").text;
-	static void Popup(string button) => Find("50_menu_popup").SendMessage(button);
 
 	[Fact]
 	public void Job26_mailbox_lists_takes_a_gift_and_sends_a_fist_back()

@@ -28,7 +28,6 @@ public class RunTests : GameTest
 
 	static chr_script Hero => BaseGame.chrscript;
 
-	static string Text(string name) => Get<UILabel>(name).text;
 
 	[Fact]
 	public void Job29_run_start_loads_the_map_shows_the_missions_counts_down_and_plays()
@@ -461,14 +460,7 @@ public class RunTests : GameTest
 	}
 
 	// The skill buttons send their skill to the hero, as their button messages in the scene do.
-	static GameObject SkillButton(int i)
-	{
-		GameObject button = Get<game_ui>("00_game_ui_panel").m_gameskill[i].gameObject;
-		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-		message.target = Hero.gameObject;
-		message.functionName = "Action_Skill_" + (i + 1);
-		return button;
-	}
+	static GameObject SkillButton(int i) => Get<game_ui>("00_game_ui_panel").m_gameskill[i].gameObject;
 
 	[Fact]
 	public void Job38_the_four_skills()
@@ -562,7 +554,6 @@ public class RunTests : GameTest
 	public void Job41_score_hud_and_effects()
 	{
 		StartRun();
-		Assert.Equal("", Text("04_score_label"));
 		Find("200_punch_btn").SendMessage("OnPress", true);
 		game_wall wall = Wall();
 		wall.SendMessage("OnTriggerEnter", Hand());

@@ -6,17 +6,7 @@ public class ShopTests : GameTest
 {
 	GameServer.User Me1 => server.UserOf("u1");
 
-	// Logs in with today's attendance taken and waits until the main menu is idle.
-	void LoginIdle()
-	{
-		Me1.AttendDay = server.Clock().Date;
-		LoginToMenu();
-		Until(() => SaveLoad.instance.Get_Data().lastweekData == Data_NetWork.Instance.logindata.WK && menu_main.Instance.Get_State() == MAINMENU_STATE.WAIT);
-	}
-
-	static void Popup(string button) => Find("50_menu_popup").SendMessage(button);
 	static MESSAGE_PSTATE PopupState() => menu_popup.instance.Get_State();
-	static string Text(string path) => Get<UILabel>(path).text;
 
 	// Taps a buy button, answers yes to the ask popup and closes the popup that ends the purchase.
 	static void Buy(GameObject panel, string button, MESSAGE_PSTATE done)

@@ -87,7 +87,6 @@ public class TutorialTests : GameTest
 		Assert.Equal(-227f, Find("05_warp_gauge").transform.localPosition.x);
 		if (check)
 		{
-			Run(100);   // the warp's cooldown is over
 			Find("05_warp_gauge").SendMessage("OnPress");
 			Press("201_jump_btn");
 			Run(3);
