@@ -5,7 +5,7 @@ using Xunit;
 public class SaveLoadTests : GameTest
 {
 	[Fact]
-	public void FreshFolderGivesDefaults()
+	public void Job49_a_fresh_folder_gives_the_defaults()
 	{
 		BaseGame.Init();
 		Assert.False(File.Exists(Path.Combine(dataPath, "save.xml")));
@@ -23,7 +23,7 @@ public class SaveLoadTests : GameTest
 	}
 
 	[Fact]
-	public void SaveIsReadBackByANewInstance()
+	public void Job49_progress_saved_is_read_back_by_a_new_SaveLoad()
 	{
 		BaseGame.Init();
 		SaveLoad save = SaveLoad.instance;
