@@ -94,8 +94,6 @@ public static class BaseGame
 		if(Data_Game.instance == null) Data_Game.instance = new Data_Game();
 		sel_chr = SaveLoad.instance.Get_Data().selectchr;
 		sel_pet = (PET_TYPE)SaveLoad.instance.Get_Data().selectpet;
-		isPause = false;
-		isGameEnd = false;
 	}
 
 	// 씬 변경 전: 지난 판의 상태를 지운다 (지난 씬의 객체는 파괴되어 null로 읽힌다)

@@ -18,7 +18,6 @@ public enum SHOP_TYPE {
   GAME_PAY,
   PET_BODY,
   DISPOSABLE_ITEM,
-  PET_RESU,
 }
 /// <summary>
 /// COIN, DRAGONBALL and JOOMUCK are 1, 2 and 3: (int)pay picks the currency icon in

@@ -77,6 +77,9 @@ public class SaveLoad
 
 	public void Init_UserInfo() { m_data.userinfo = new User_Info(); }
 
+	// 탈퇴: 저장 데이터를 처음 상태로
+	public void Init_Data() { m_data = new SaveData(); }
+
 	// 로그인 전: 서버가 다시 주는 별과 점수만 지운다
 	public void Init_SerVerData()
 	{

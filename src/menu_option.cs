@@ -103,6 +103,7 @@ public class menu_option : MonoBehaviour
 			Set_Switch(OPTION_IDX.PUSH);
 			break;
 		case NET_STATE.ACC_WITHDRAW:
+			SaveLoad.instance.Init_Data();
 			Go_Title();
 			break;
 		}

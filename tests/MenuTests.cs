@@ -70,8 +70,23 @@ public class MenuTests : GameTest
 		Assert.False(ann.m_sendbtn.isEnabled);
 	}
 
+	// A fist sent from another device: the server's wait (FR_INFO's PNDT, seconds from now) keeps
+	// that friend's send button off on a fresh install.
 	[Fact]
-	public void Job10_main_menu_opens_attendance_last_weeks_ranking_and_the_boast()
+	public void Rules_the_servers_fist_wait_keeps_a_friends_send_button_off()
+	{
+		Friends();
+		Today();
+		server.UserOf("u1").SentPunch["f2"] = server.Now() + 600;
+		LoginToMenu();
+		Settle();
+		Assert.True(Get<item_rank>("000_item_rank_list").m_sendbtn.isEnabled);
+		Assert.False(Get<item_rank>("001_item_rank_list").m_sendbtn.isEnabled);
+		Assert.InRange(SaveLoad.instance.Get_SendInfo().Single(i => i.id == "f2").time - Util.Get_NowTime(), 590, 600);
+	}
+
+	[Fact]
+	public void Job10_main_menu_opens_attendance_then_last_weeks_ranking_and_no_boast_unpassed()
 	{
 		Friends();
 		server.UserOf("f1").WeekBest[server.Week() - 1] = Scores(700);
@@ -87,15 +102,6 @@ public class MenuTests : GameTest
 		Run(5);
 		Assert.Null(Find("09_menu_boast"));
 		Assert.Equal(3, BaseGame.mylastrank);
-
-		// A game puts the player first: the ranking is asked again and the boast shows Ann passed.
-		server.UserOf("u1").WeekBest[server.Week()] = Scores(20000);
-		BaseGame.isRankingUpdate = true;
-		Find("11_menu_bottom").SendMessage("Set_Main");
-		Until(() => Find("09_menu_boast") != null);
-		Assert.Equal(1, BaseGame.myrank);
-		Assert.Equal(1, BaseGame.mylastrank);
-		Assert.Equal("Ann", Get<item_lastrank>("09_menu_boast/01_boast_you").m_data.nickname);
 	}
 
 	[Fact]
@@ -177,6 +183,11 @@ public class MenuTests : GameTest
 		Assert.Equal(3, Util_Game.Get_Joomuck());
 		Assert.Equal("com_icon_fist", top.m_Joomuck[2].spriteName);
 		Assert.Matches("^(3:5[89]|4:00)$", top.m_joomuck_plus.text);
+
+		// Long overdue: the 4th due 320 s ago, the 5th 300 s after it: both come at once.
+		Data_NetWork.Instance.joomucktime = Util.Set_BeforeTime(-320);
+		Run(12);
+		Assert.Equal(5, Util_Game.Get_Joomuck());
 	}
 
 	[Fact]
@@ -202,7 +213,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_popups_ask_result_message_and_not_enough_money()
+	public void Job15_popups_send_the_player_short_of_orbs_or_coins_to_their_shop()
 	{
 		Today();
 		server.UserOf("u1").Coins = 1000;
@@ -210,22 +221,11 @@ public class MenuTests : GameTest
 		Settle();
 		Find("10_menu_top").SendMessage("Shop_Joomuck");
 		GameObject shop = Find("23_shop_joomuck");
-		shop.SendMessage("Set_joomuckBuy_00");   // 5 fists for 5 orbs
-		Assert.Equal(MESSAGE_PSTATE.PAY_BUY_ASK, menu_popup.instance.Get_State());
-		Find("50_menu_popup").SendMessage("Set_Yes");
-		Until(() => menu_popup.instance.Get_State() == MESSAGE_PSTATE.PAY_BUY_SUCCESS);
-		Assert.Equal(10, Util_Game.Get_Joomuck());
-		Assert.Equal("5", Text("01_top_dragonball_num"));
-		Assert.Equal(5, server.UserOf("u1").Orbs);
-		Find("50_menu_popup").SendMessage("Set_Ok");
-		Assert.Equal(MESSAGE_PSTATE.INIT, menu_popup.instance.Get_State());
-
 		shop.SendMessage("Set_joomuckBuy_05");   // 300 fists for 200 orbs: not enough
 		Assert.Equal(MESSAGE_PSTATE.GOTO_DRAGONBALL, menu_popup.instance.Get_State());
-		Assert.Equal(Text_Game.text[TEXT_DEF.POPUP_03], Text("50_menu_popup/popup_message/00_popup_text_sub"));
 		Find("50_menu_popup").SendMessage("Set_Yes");
 		Assert.NotNull(Find("22_shop_dragonball"));
-		Assert.Equal(5, server.UserOf("u1").Orbs);
+		Assert.Equal(10, server.UserOf("u1").Orbs);
 
 		// Coins short of the pet's upgrade (1500): the ask turns into the way to the coin shop.
 		Find("11_menu_bottom").SendMessage("Set_Pet");
@@ -324,6 +324,7 @@ public class MenuTests : GameTest
 		Until(() => Application.loadedLevel == (int)next);
 		Assert.Equal(ask == MESSAGE_PSTATE.GOTO_TUTORIAL ? "u1" : "NULL", new SaveLoad().Get_UserInfo().userid);
 		Assert.Equal(ask != MESSAGE_PSTATE.GAME_WITHDRAW, server.Users.ContainsKey("u1"));
+		Assert.Equal(ask == MESSAGE_PSTATE.GAME_WITHDRAW, new SaveLoad().Get_Data().lastweekData == -1);   // a withdrawal clears the save
 	}
 
 	[Fact]

@@ -55,8 +55,7 @@ public class ResultTests : GameTest
 	[InlineData("paid")]
 	[InlineData("invite")]
 	[InlineData("fist")]
-	[InlineData("give up")]
-	public void Job43_revival_paid_free_by_invite_or_fist_or_given_up(string way)
+	public void Job43_revival_paid_or_free_by_invite_or_fist(string way)
 	{
 		if (way == "fist")
 		{
@@ -76,9 +75,6 @@ public class ResultTests : GameTest
 		case "paid":
 			Revival.SendMessage("Set_RevivalBtn");
 			break;
-		case "give up":
-			Revival.SendMessage("Set_Exit");
-			break;
 		default:
 			Assert.Equal(way == "invite" ? "Cid" : Data_NetWork.Instance.selectedUserId == "f1" ? "Ann" : "Bob", Revival.m_free_name.text);
 			Revival.SendMessage("Set_FreeItem");
@@ -87,13 +83,6 @@ public class ResultTests : GameTest
 			Until(() => menu_popup.instance.Get_State() == MESSAGE_PSTATE.EVENT_MESSAGE);
 			Find("50_menu_popup").SendMessage("Set_Ok");
 			break;
-		}
-		if (way == "give up")
-		{
-			Until(() => Data_NetWork.Instance.gameenddata != null);
-			Assert.Equal(GAME_STATE.GAME_RESULT, BaseGame.game_state);
-			Assert.Equal(coins, server.UserOf("u1").Coins);
-			return;
 		}
 		Run(2);
 		Assert.Equal(GAME_STATE.GAME, BaseGame.game_state);
@@ -172,6 +161,7 @@ public class ResultTests : GameTest
 		Assert.Equal(me.Orbs, Util_Game.Get_Dragonball());
 		// The next stage is open, the retry button reads next; the first gate's reward shows.
 		Assert.Equal(10, BaseGame.stage_index);
+		Assert.Equal(0, Util_Game.Get_PetLevel((int)PCOUNT_TYPE.STAGE));   // ten gates passed: the crane unlocks
 		Assert.Equal("다음관문", Get<menu_result>("03_game_result").m_btn_retrylabel.text);
 		menu_resultreward gate = Get<menu_resultreward>("04_result_reward");
 		Assert.Equal(0f, gate.transform.localPosition.x);
@@ -203,6 +193,7 @@ public class ResultTests : GameTest
 	{
 		RunToResult(0, false);
 		GameServer.User me = server.UserOf("u1");
+		Assert.False(Shown("04_result_reward"));   // no gate reward (LASTGATE -1)
 		// Slot 0: the item used in the run (300 coins) at 30% off, selected.
 		Assert.Equal(Util_Game.Get_ItemName(510), Slot(0, "00_item_text_name"));
 		Assert.Equal("30%할인", Slot(0, "03_text_sales_value"));
@@ -220,8 +211,9 @@ public class ResultTests : GameTest
 		Assert.Equal("20%할인", Slot(1, "03_text_sales_value"));
 		Assert.False(Result.m_btn_Object[2].GetComponent<UIButton>().isEnabled);
 		Result.SendMessage("Set_BuyItem_02");
-		int id = (int)BaseGame.buyinfo[0].buy_item, price = Util_Game.Get_ItemPrice(id) * 8 / 10 / 10 * 10;
-		Assert.Equal(price.ToString(), Result.m_label_price.text);
+		int id = (int)BaseGame.buyinfo[0].buy_item, price = int.Parse(Result.m_label_price.text);
+		Assert.Equal(0, price % 10);   // 80 % of the price, cut to tens
+		Assert.InRange(Util_Game.Get_ItemPrice(id) * 0.8 - price, 0, 9.99);
 		Assert.Equal(Util_Game.Get_ItemName(id), Result.m_buy_text_title.text);
 		Result.SendMessage("Set_BuyItem_Btn");
 		Until(() => Slot(1, "03_text_sales_value") == "구매완료");

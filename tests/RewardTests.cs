@@ -137,6 +137,24 @@ public class RewardTests : GameTest
 		Assert.Contains(Util_Game.Get_ItemName(goal[3]), PopupText());
 		Assert.False(row.transform.Find("10_mission_btn_get").GetComponent<UIButton>().isEnabled);
 	}
+	// A weekly reward already taken (on another device): the server says so, nothing is paid, the slot closes.
+	[Fact]
+	public void Rules_a_weekly_reward_already_taken_is_not_paid_again()
+	{
+		LoginIdle();
+		Weekms_Info[] week = SaveLoad.instance.Get_WeekInfo();
+		int slot = Array.FindIndex(week, w => w.data[1] != 200 + (int)WCOUNT_TYPE.WMISSION_1);
+		Util_Game.Plus_WCount((WCOUNT_TYPE)(week[slot].data[1] - 200), week[slot].data[2]);
+		Me1.AchGot.Add(Data_NetWork.Instance.logindata.WK * 10 + slot);
+		int coins = Me1.Coins, orbs = Me1.Orbs, fists = Me1.Fists;
+		Find("11_menu_bottom").SendMessage("Set_Mission");
+		Find("17_menu_wmission").SendMessage("Set_GetBtn_0" + (slot + 1));
+		Until(() => week[slot].check == -2);
+		Assert.Equal(Text_Game.text[TEXT_DEF.TEXT_005], PopupText());
+		Assert.Equal((coins, orbs, fists), (Me1.Coins, Me1.Orbs, Me1.Fists));
+		Assert.Equal((coins, orbs, fists), (Util_Game.Get_Coin(), Util_Game.Get_Dragonball(), Util_Game.Get_Joomuck()));
+	}
+
 	[Fact]
 	public void Job21_weekly_goal_and_pet_unlock_toasts()
 	{

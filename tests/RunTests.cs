@@ -379,6 +379,34 @@ public class RunTests : GameTest
 		Assert.Equal("0:00.00", Text("04_mission_text_sub"));
 	}
 
+	// A long run: the course climbs a level after the stage's count of chunks, and after the last
+	// level (4) cycles through levels 2-4; there is no chunk file past level 4.
+	[Fact]
+	public void Rules_the_course_climbs_its_levels_then_cycles_the_upper_ones()
+	{
+		StartRun();
+		var levels = new System.Collections.Generic.List<int> { BaseGame.load_map_level };
+		for (int i = 0; i < 20; i++)
+		{
+			BaseGame.boardcontrol.Add_MapData();
+			levels.Add(BaseGame.load_map_level);
+		}
+		Assert.All(levels.Zip(levels.Skip(1)), p => Assert.Contains(p.Second - p.First, p.First == 4 ? new[] { 0, -2 } : new[] { 0, 1 }));
+		Assert.Contains((4, 2), levels.Zip(levels.Skip(1)));
+	}
+
+	// The other side of a limit: the other mission reached within the time settles both as passed.
+	[Fact]
+	public void Rules_a_time_limit_passes_when_the_other_mission_is_reached_in_time()
+	{
+		StartRun(MISSION_TYPE.S_TIME_LIMITE, 10);
+		Game_Mgmt.instance.Plus_Count(MCOUNT_TYPE.DISTANCE, 400f);   // the second mission's distance
+		Run(7);
+		Assert.Equal(MISSION_STATE.SUCCESS, BaseGame.mission[0].state);
+		Assert.Equal(MISSION_STATE.SUCCESS, BaseGame.mission[1].state);
+		Assert.True(Game_Mgmt.instance.Check_MissionResult());
+	}
+
 	// An item ahead, placed as a chunk record places one.
 	static game_item Item(MAPITEM_TYPE type, float x = 2f, float y = 0.1f)
 	{

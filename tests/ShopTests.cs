@@ -2,6 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // Issue 8: shops and billing (jobs 13, 14, 16, 17) against the server and billing stand-ins.
+// Job 16 also holds the popup's ask, result and close states (job 15); job 15 holds its redirects.
 public class ShopTests : GameTest
 {
 	GameServer.User Me1 => server.UserOf("u1");
@@ -74,6 +75,27 @@ public class ShopTests : GameTest
 		Data_NetWork.Instance.chr_data[1].level = BaseGame.item_lv_max;
 		shop.gameObject.SendMessage("Set_Chr_01");
 		Assert.False(buy.isEnabled);
+	}
+
+	// The buy button's rule: nothing for a character not owned; equipment stops at the level cap,
+	// skill uses do not.
+	[Fact]
+	public void Rules_shop_refuses_an_unowned_characters_items_and_equipment_at_the_cap_but_not_skill_uses()
+	{
+		LoginIdle();
+		Find("11_menu_bottom").SendMessage("Set_Chr");
+		GameObject shop = Find("14_menu_chr");
+		UIButton buy = Get<UIButton>("70_main_buy_btn");
+		shop.SendMessage("Set_Chr_01");
+		shop.SendMessage("Set_Item_00");
+		Assert.False(buy.isEnabled);
+		Chr_Info chr = Data_NetWork.Instance.chr_data[0];
+		chr.item_level[0] = chr.skill_level[0] = BaseGame.item_lv_max;
+		shop.SendMessage("Set_Chr_00");
+		shop.SendMessage("Set_Item_00");
+		Assert.False(buy.isEnabled);
+		shop.SendMessage("Set_Skill_00");
+		Assert.True(buy.isEnabled);
 	}
 
 	[Fact]
@@ -150,19 +172,16 @@ public class ShopTests : GameTest
 
 		top.SendMessage("Shop_Joomuck");
 		Assert.True(Shown("23_shop_joomuck"));
-		GameObject fists = Find("23_shop_joomuck");
-		Buy(fists, "Set_joomuckBuy_00", MESSAGE_PSTATE.PAY_BUY_SUCCESS);
+		Find("23_shop_joomuck").SendMessage("Set_joomuckBuy_00");
+		Assert.Equal(MESSAGE_PSTATE.PAY_BUY_ASK, PopupState());
+		Popup("Set_Yes");
+		Until(() => PopupState() == MESSAGE_PSTATE.PAY_BUY_SUCCESS);
+		Popup("Set_Ok");
+		Assert.Equal(MESSAGE_PSTATE.INIT, PopupState());
 		Assert.Equal(5 + 5, Me1.Fists);
 		Assert.Equal(0, Me1.Orbs);
 		Assert.Equal(10, Util_Game.Get_Joomuck());
-		Assert.Equal(0, Util_Game.Get_Dragonball());
-
-		// No orbs left: the popup offers the orb shop.
-		fists.SendMessage("Set_joomuckBuy_01");
-		Assert.Equal(MESSAGE_PSTATE.GOTO_DRAGONBALL, PopupState());
-		Popup("Set_Yes");
-		Assert.True(Shown("22_shop_dragonball"));
-		Assert.Equal(5 + 5, Me1.Fists);
+		Assert.Equal("0", Text("01_top_dragonball_num"));
 	}
 
 	[Fact]

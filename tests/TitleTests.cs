@@ -194,7 +194,7 @@ public class TitleTests : GameTest
 		EngineHost.step = 0.5f;
 		try
 		{
-			Until(() => Paths().Contains("/acc/login"));
+			Until(() => Network_Mgmt.Instance.net_state == NET_STATE.ACC_LOGIN && Network_Mgmt.Instance.get_netprocess() == NET_PROCESS.START);
 			Assert.True(Shown("51_menu_loading"));
 			Run(16);
 			Assert.True(Shown("51_menu_loading"));

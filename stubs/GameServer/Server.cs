@@ -37,7 +37,6 @@ namespace GameServer
 		public readonly List<string> Paths = new List<string>();
 		/// <summary>The server's clock (local time); tests may move it.</summary>
 		public Func<DateTime> Clock = () => DateTime.Now;
-		public int Port { get; private set; }
 
 		HttpListener listener;
 		readonly List<HttpListenerContext> hung = new List<HttpListenerContext>();
@@ -56,7 +55,6 @@ namespace GameServer
 
 		public void Start(int port)
 		{
-			Port = port;
 			listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			listener.Start();

@@ -7,7 +7,7 @@ public enum KakaoAction { Init, LocalUser, Login, Friends, SendMessage }
 
 public enum KAKAO_STATE { SUCCESS, FAIL }
 
-public enum KakaoViewType { Main }
+public enum KakaoViewType { }
 
 public class NativeHelper : MonoBehaviour
 {

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIButtonColor, UIButton and UIButtonMessage: button colors and enabled state, and the message a click or press sends.
+// Stand-in for NGUI's UIButtonColor, UIButton and UIButtonMessage: button colors and enabled state, and the message a click sends.
 using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
@@ -22,26 +22,16 @@ public class UIButton : UIButtonColor
 
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnPress, OnRelease }
+	public enum Trigger { OnClick }
 
 	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
 
+	// Sends functionName, with this button's object, to the target (or this object).
 	void OnClick()
 	{
-		if (enabled && trigger == Trigger.OnClick) Send();
-	}
-
-	void OnPress(bool isPressed)
-	{
-		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
-	}
-
-	// Sends functionName, with this button's object, to the target (or this object).
-	void Send()
-	{
-		if (string.IsNullOrEmpty(functionName)) return;
+		if (!enabled || string.IsNullOrEmpty(functionName)) return;
 		(target != null ? target : gameObject).SendMessage(functionName, gameObject);
 	}
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
 	{
 		const BindingFlags All = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -20,8 +20,6 @@ namespace UnityEngine
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject root = CopyTree(src.transform, null, map, pairs);
 			root.name = src.name + "(Clone)";
-			if (position.HasValue) root.transform.localPosition = position.Value;
-			if (rotation.HasValue) root.transform.localRotation = rotation.Value;
 			foreach (var p in pairs) if (p.Key is Component && !(p.Key is Transform)) CopyFields(p.Key, p.Value, map);
 			foreach (Transform t in Engine.Subtree(root.transform))
 				foreach (Component c in t._go.components.ToArray())

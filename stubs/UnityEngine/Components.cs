@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's built-in components and assets: Camera, colliders, Rigidbody, Renderer, audio, textures, Animation, Physics.Raycast.
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -76,12 +75,11 @@ namespace UnityEngine
 	{
 		public Collider collider { get; set; }
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public class Renderer : Component { public bool enabled = true; }
 
-	public class AudioClip : Object { public float length { get { return 0f; } } }
+	public class AudioClip : Object { }
 	// Plays nothing: a clip "plays" while looping, else ends at once (placeholder clips have no length).
 	public class AudioSource : Behaviour
 	{
@@ -89,62 +87,41 @@ namespace UnityEngine
 		public bool loop;
 		public float volume = 1f;
 		bool playing;
-		float started;
-		public bool isPlaying { get { return playing && clip != null && (loop || Time.time < started + clip.length); } }
-		public void Play() { playing = true; started = Time.time; }
+		public bool isPlaying { get { return playing && clip != null && loop; } }
+		public void Play() { playing = true; }
 		public void Pause() { playing = false; }
 		public void Stop() { playing = false; }
 		public void PlayOneShot(AudioClip clip) { }
 	}
 
-	public class Texture : Object
-	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
-	}
-	// Holds the bytes it was given; no decoding.
+	public class Texture : Object { }
+	// No image is decoded.
 	public class Texture2D : Texture
 	{
-		internal byte[] data;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public bool LoadImage(byte[] bytes) { data = bytes; return true; }
 		public void Compress(bool highQuality) { }
 	}
 
 	public class TextAsset : Object
 	{
 		readonly byte[] data;
-		public TextAsset() : this(new byte[0]) { }
-		public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text)) { }
 		internal TextAsset(byte[] data) { this.data = data; }
 		public byte[] bytes { get { return data; } }
-		public string text { get { using (StreamReader r = new StreamReader(new MemoryStream(data), System.Text.Encoding.UTF8, true)) return r.ReadToEnd(); } }
-		public override string ToString() { return text; }
 	}
 
 	// Plays nothing: no clip lasts a frame.
 	public class Animation : Behaviour
 	{
-		public bool isPlaying { get { return false; } }
 		public bool Play() { return true; }
-		public bool Play(string animation) { return true; }
-		public void Stop() { }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
-		public float distance;
-		public Collider collider { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public Vector3 point;
 	}
 
 	public struct LayerMask
 	{
 		static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
-		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 		// Built-in layers as in Unity; any other name gets the next free number (8 up) on first ask.
 		public static int NameToLayer(string layerName)
 		{
@@ -157,19 +134,12 @@ namespace UnityEngine
 				return names.Count - 1;
 			}
 		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5;
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, maxDistance, layerMask);
-		}
 		// Tests the ray against the boxes of active, enabled BoxColliders in the mask; the nearest hit wins.
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
 			Vector3 d = direction.normalized;
@@ -187,7 +157,7 @@ namespace UnityEngine
 					if (!Slab(origin, d, b.min, b.max, out t) || t > best) continue;
 					best = t;
 					found = true;
-					hitInfo = new RaycastHit { point = origin + d * t, distance = t, normal = -d, collider = box };
+					hitInfo = new RaycastHit { point = origin + d * t };
 				}
 			}
 			return found;

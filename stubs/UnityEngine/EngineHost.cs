@@ -53,12 +53,11 @@ namespace UnityEngine
 
 	internal static class Engine
 	{
-		internal class Invocation { public MonoBehaviour mb; public string method; public double at; public float rate; }
-		internal class Pending { public Object obj; public double at; }
+		internal class Invocation { public MonoBehaviour mb; public string method; public double at; }
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<Invocation> invokes = new List<Invocation>();
-		internal static List<Pending> destroys = new List<Pending>();
+		internal static List<Object> destroys = new List<Object>();
 		internal static double now;
 		internal static int pendingLevel = -1;
 		internal static AsyncOperation levelOp;
@@ -84,8 +83,9 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Live()) if (mb.started) mb.Call("LateUpdate");
 			if (Time.deltaTime > 0f) foreach (MonoBehaviour mb in Live()) if (mb.started) mb.Call("FixedUpdate");
 
-			foreach (Pending p in destroys.ToArray())
-				if (p.at <= now) { destroys.Remove(p); if (!p.obj.dead) DestroyNow(p.obj); }
+			Object[] due = destroys.ToArray();
+			destroys.Clear();
+			foreach (Object o in due) if (!o.dead) DestroyNow(o);
 			if (pendingLevel >= 0) LoadLevel(pendingLevel);
 			Input.down.Clear();
 		}
@@ -173,7 +173,7 @@ namespace UnityEngine
 				if (!invokes.Contains(i)) continue;
 				if (i.mb.dead) { invokes.Remove(i); continue; }
 				if (now < i.at - 1e-6) continue;
-				if (i.rate > 0f) i.at += i.rate; else invokes.Remove(i);
+				invokes.Remove(i);
 				if (!i.mb.Call(i.method)) Debug.LogError("Trying to Invoke method: " + i.mb.GetType().Name + "." + i.method + " couldn't be called.");
 			}
 		}
@@ -252,8 +252,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		internal static void ScheduleDestroy(Object obj, float t) { destroys.Add(new Pending { obj = obj, at = now + t }); }
 
 		internal static void DestroyNow(Object obj)
 		{

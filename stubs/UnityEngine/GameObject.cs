@@ -23,7 +23,6 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return _active; } }
 		public bool activeInHierarchy { get { return _active && !dead && (transform._parent == null || transform._parent._go.activeInHierarchy); } }
 		public void SetActive(bool value)
@@ -42,7 +41,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { foreach (Component c in components) if (c is T) return (T)(object)c; return default(T); }
-		public Component GetComponent(Type type) { foreach (Component c in components) if (type.IsInstanceOfType(c)) return c; return null; }
 		public Component GetComponent(string type) { foreach (Component c in components) if (c.GetType().Name == type) return c; return null; }
 		public T[] GetComponents<T>() { List<T> l = new List<T>(); foreach (Component c in components) if (c is T) l.Add((T)(object)c); return l.ToArray(); }
 		public Component[] GetComponents(Type type) { return components.FindAll(c => type.IsInstanceOfType(c)).ToArray(); }
@@ -60,10 +58,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { Report(Deliver(methodName, null, false), methodName); }
 		public void SendMessage(string methodName, object value) { Report(Deliver(methodName, value, true), methodName); }
-		public void BroadcastMessage(string methodName) { Broadcast(methodName, null, false); }
-		public void BroadcastMessage(string methodName, object value) { Broadcast(methodName, value, true); }
-		public void SendMessageUpwards(string methodName) { Upwards(methodName, null, false); }
-		public void SendMessageUpwards(string methodName, object value) { Upwards(methodName, value, true); }
 
 		// Messages go to active objects only, to every script on them (enabled or not), as in Unity.
 		internal bool Deliver(string method, object value, bool hasArg)
@@ -81,18 +75,6 @@ namespace UnityEngine
 		{
 			if (!got && activeInHierarchy) Debug.LogError("SendMessage " + method + " has no receiver! (" + name + ")");
 		}
-		void Broadcast(string m, object v, bool a)
-		{
-			bool got = false;
-			foreach (Transform t in Engine.Subtree(transform)) got |= t._go.Deliver(m, v, a);
-			Report(got, m);
-		}
-		void Upwards(string m, object v, bool a)
-		{
-			bool got = false;
-			for (Transform t = transform; t != null; t = t._parent) got |= t._go.Deliver(m, v, a);
-			Report(got, m);
-		}
 
 		public static GameObject Find(string name)
 		{
@@ -107,7 +89,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { GameObject[] a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return Engine.objects.FindAll(g => !g.dead && g.tag == tag && g.activeInHierarchy).ToArray();
@@ -124,9 +105,9 @@ namespace UnityEngine
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
 
-		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
-		public void SetParent(Transform p, bool worldPositionStays)
+		// The world position, rotation and scale stay, as in Unity.
+		public Transform parent { get { return _parent; } set { SetParent(value); } }
+		void SetParent(Transform p)
 		{
 			if (p == _parent) return;
 			for (Transform t = p; t != null; t = t._parent) if (t == this) return;
@@ -138,13 +119,10 @@ namespace UnityEngine
 				_parent = p;
 				if (p != null) p.children.Add(this);
 			});
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				Vector3 ps = p != null ? p.lossyScale : Vector3.one;
-				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-			}
+			position = pos;
+			rotation = rot;
+			Vector3 ps = p != null ? p.lossyScale : Vector3.one;
+			localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 		}
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
@@ -164,13 +142,10 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 		public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		// In the object's own axes, as Unity's default Space.Self.
 		public void Translate(Vector3 translation) { position += rotation * translation; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
-		public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform Find(string name)

@@ -29,7 +29,7 @@ namespace UnityEngine
 		string err;
 		Texture2D tex;
 
-		public string url { get; private set; }
+		readonly string url;
 		public WWW(string url) : this(url, (WWWForm)null) { }
 		// POST (urlencoded UTF-8) when a form is given, GET otherwise.
 		public WWW(string url, WWWForm form)
@@ -67,7 +67,6 @@ namespace UnityEngine
 
 		public bool isDone { get { return done; } }
 		public string error { get { return done ? err : null; } }
-		public byte[] bytes { get { return done ? body : new byte[0]; } }
 		public string text
 		{
 			get
@@ -80,7 +79,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (tex == null && done && body != null && body.Length > 0) { tex = new Texture2D(2, 2); tex.LoadImage(body); }
+				if (tex == null && done && body != null && body.Length > 0) tex = new Texture2D();
 				return tex;
 			}
 		}

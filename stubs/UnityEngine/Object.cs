@@ -28,11 +28,8 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original); }
+		public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.destroys.Add(obj); }
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -44,7 +41,6 @@ namespace UnityEngine
 			foreach (Object o in FindObjectsOfType(type)) return o;
 			return null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
@@ -70,21 +66,10 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		public T GetComponent<T>() { return _go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return _go.GetComponent(type); }
-		public T[] GetComponents<T>() { return _go.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return _go.GetComponents(type); }
-		public T GetComponentInChildren<T>() { return _go.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return _go.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return _go.GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return _go.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName) { _go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { _go.SendMessage(methodName, value); }
-		public void BroadcastMessage(string methodName) { _go.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { _go.BroadcastMessage(methodName, value); }
-		public void SendMessageUpwards(string methodName) { _go.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { _go.SendMessageUpwards(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -122,13 +107,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { mb = this, method = methodName, at = Engine.now + time, rate = -1f }); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Invocation { mb = this, method = methodName, at = Engine.now + time, rate = repeatRate }); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.mb == (object)this); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.mb == (object)this && i.method == methodName); }
+		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { mb = this, method = methodName, at = Engine.now + time }); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName, value != null);
@@ -137,11 +118,6 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, r, methodName);
 		}
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in Engine.coroutines) if (c.owner == (object)this && c.method == methodName) c.done = true; }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in Engine.coroutines) if (c.owner == (object)this && c.routine == routine) c.done = true; }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines) if (c.owner == (object)this) c.done = true; }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -163,7 +139,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
