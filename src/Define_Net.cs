@@ -74,7 +74,7 @@ public class TimeStampConvert {
   /// Milliseconds since the Unix epoch (a local or unspecified time is taken as local).
   /// </summary>
   public long ConvertJavaTimeStamp(DateTime _time) {
-    return new DateTimeOffset(_time).ToUnixTimeMilliseconds();
+    return (long)(_time.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
   }
 }
 
@@ -83,8 +83,11 @@ public static class Util_Network {
   /// Lowercase hex MD5 of the UTF-8 bytes.
   /// </summary>
   public static string Get_MD5(string _str) {
-    byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(_str));
-    return Convert.ToHexString(hash).ToLowerInvariant();
+    byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(_str));
+    StringBuilder hex = new StringBuilder();
+    foreach (byte b in hash)
+      hex.Append(b.ToString("x2"));
+    return hex.ToString();
   }
 
   /// <summary>

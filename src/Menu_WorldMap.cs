@@ -227,6 +227,7 @@ public class menu_worldmap : MonoBehaviour {
 		case WOLRDMAP_STATE.REVIEW_SEVER_SUCCESS:
 			// Stops any further review prompt or request this session.
 			Data_NetWork.Instance.logindata.REV = true;
+			Util.SendMessage_UiPanel("10_menu_top","Init_Top");
 
 			// The item message appears only when the response names an item.
 			if(Data_NetWork.Instance.reviewdata.ITID > 0)

@@ -852,22 +852,12 @@ public class Util_Game : MonoBehaviour
 	public static List<Friend> Get_Friend(List<Friend> _item, List<Invate_Info> _invate)
 	{
 		List<Friend> friend_list = new List<Friend>();		
-		Friend temp_item;
 		
 		foreach(Friend a  in _item )
 			friend_list.Add(a);
 		
-		for(int i=0;i<_invate.Count;i++)
-		{
-			// Each pass removes at most one friend, either the invited one or any message-blocked
-			// one, whichever Find meets first.
-			temp_item = friend_list.Find(_invateinfo => _invateinfo.userid == _invate[i].id || _invateinfo.message_blocked == true );
-		
-			if(temp_item != null)
-			{
-				friend_list.Remove( temp_item );
-			}
-		}
+		// Every message-blocked friend and every friend in the saved list is left out.
+		friend_list.RemoveAll(_invateinfo => _invateinfo.message_blocked == true || _invate.Exists(_info => _info.id == _invateinfo.userid));
 		
 		return friend_list;
 	}

@@ -59,14 +59,11 @@ public class game_cannon : MonoBehaviour {
 			
 			if(boomList == null){
 				boomList = new List<GameObject>();
+				cannon_ani[0].RegisterColliderTriggerDelegate(Cannon_CollderEvent);
+				cannon_ani[1].RegisterColliderTriggerDelegate(Cannon_CollderEvent);
+				cannon_ani[1].RegisterUserTriggerDelegate(Cannon_UserEvent);
 			}
 		
-
-			// Delegates are registered on each entry to ACTIVE; a pooled cannon that is
-			// reactivated registers them again.
-			cannon_ani[0].RegisterColliderTriggerDelegate(Cannon_CollderEvent);
-			cannon_ani[1].RegisterColliderTriggerDelegate(Cannon_CollderEvent);
-			cannon_ani[1].RegisterUserTriggerDelegate(Cannon_UserEvent);
 
 			//cannon play init
 			cannon_ani[0].Play("npc_idle");

@@ -133,10 +133,10 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>Logs in with today's attendance taken and waits until the main menu is idle (last week's ranking checked).</summary>
-	protected void LoginIdle()
+	protected void LoginIdle(string kakao = Me)
 	{
 		server.UserOf("u1").AttendDay = server.Clock().Date;
-		LoginToMenu();
+		LoginToMenu(kakao);
 		Until(() => SaveLoad.instance.Get_Data().lastweekData == Data_NetWork.Instance.logindata.WK && menu_main.Instance.Get_State() == MAINMENU_STATE.WAIT);
 	}
 

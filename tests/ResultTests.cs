@@ -113,6 +113,18 @@ public class ResultTests : GameTest
 		Assert.Equal(server.UserOf("u1").Coins, Util_Game.Get_Coin());
 	}
 
+	[Fact]
+	public void Job43_no_free_revival_offer_when_the_only_friend_blocks_messages()
+	{
+		StartRun(0, OneFriend.Replace("\"Cid\"", "\"Cid\",\"message_blocked\":true"));
+		Die();
+		Until(() => BaseGame.game_state == GAME_STATE.GAME_REVIVAL);
+		Run(2);
+		Assert.False(Revival.m_free_btn.isEnabled);
+		Revival.SendMessage("Set_FreeItem");
+		Assert.False(Shown("popup_message"));
+		Assert.Equal(GAME_STATE.GAME_REVIVAL, BaseGame.game_state);
+	}
 
 	// A run of the stage with a coin mission (30) as the week's stage missions hold it and a
 	// double-glide item in stock: some 7000 run, three gold coins picked up when it should pass,

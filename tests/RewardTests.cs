@@ -104,6 +104,7 @@ public class RewardTests : GameTest
 		Assert.True(Me1.Rev);
 		Assert.Equal(13, Me1.Orbs);
 		Assert.Equal(13, Util_Game.Get_Dragonball());
+		Assert.Equal("13", Text("01_top_dragonball_num"));
 		Assert.Contains(Util_Game.Get_ItemName(100), PopupText());
 	}
 	[Fact]
@@ -248,13 +249,17 @@ public class RewardTests : GameTest
 	public void Job25_invite_a_friend_and_reach_an_invite_tier()
 	{
 		Me1.InvCnt = 2;   // the first tier is 3 invites
-		LoginIdle();
+		Me1.Invited["f5"] = server.Now() - 86400;   // Eve, the day before
+		LoginIdle("{\"user\":{\"userid\":\"u1\",\"nickname\":\"Me\",\"hashed_talk_user_id\":\"h1\"},\"friends\":["
+			+ "{\"userid\":\"f1\",\"nickname\":\"Ann\",\"app\":true},{\"userid\":\"f2\",\"nickname\":\"Bob\",\"app\":true},"
+			+ "{\"userid\":\"f4\",\"nickname\":\"Dee\",\"message_blocked\":true},{\"userid\":\"f3\",\"nickname\":\"Cid\"},{\"userid\":\"f5\",\"nickname\":\"Eve\"}]}");
 		Find("11_menu_bottom").SendMessage("Set_Invate");
 		Assert.True(Shown("19_menu_invate"));
 		menu_invate panel = Get<menu_invate>("19_menu_invate");
 		Assert.Equal("초대한 친구: [ffff00]2명[-]", panel.m_invate_cnt.text);
-		item_invate[] rows = Enumerable.Range(0, 4).Select(n => Get<item_invate>("invate_item_" + n)).ToArray();
-		Assert.False(rows.Single(r => r.m_data.userid == "f4").m_sendbtn.isEnabled);   // blocks messages
+		// Dee, who blocks messages and is listed before Eve, and the invited Eve are both left out.
+		item_invate[] rows = Enumerable.Range(0, 5).Select(n => Find("invate_item_" + n)).TakeWhile(o => o != null).Select(o => o.GetComponent<item_invate>()).ToArray();
+		Assert.Equal(new[] { "f1", "f2", "f3" }, rows.Select(r => r.m_data.userid));
 		item_invate cid = rows.Single(r => r.m_data.userid == "f3");
 
 		cid.Send_ItemBtn();

@@ -279,10 +279,14 @@ public class RunTests : GameTest
 		Assert.Equal(1f, BaseGame.game_count[(int)MCOUNT_TYPE.TRAP]);
 		Until(() => Hero.Chr_State == CHR_STATE.RUN, 10);
 
-		// A cannon opens when the bomb marker reaches its mouth, fires, and its clip's trigger
-		// drops a bomb that bursts on the road and hurts the hero.
+		// A cannon, placed, passed (back to the pool) and placed again as the course does, opens when
+		// the bomb marker reaches its mouth, fires, and its clip's trigger drops one bomb that bursts
+		// on the road and hurts the hero.
 		BaseGame.boardcontrol.Create_GameObject(OBJ_KIND.CANNON, 0, new Vector3(3f, -0.2f, 0f), Vector3.one, null, null);
 		game_cannon cannon = Find("Map_0/cannon_0").GetComponentsInChildren<game_cannon>().Last(c => c.State == CANNON_STATE.ACTIVE);
+		BaseGame.boardcontrol.Clear_GameObject(cannon.gameObject);
+		BaseGame.boardcontrol.Create_GameObject(OBJ_KIND.CANNON, 0, new Vector3(3f, -0.2f, 0f), Vector3.one, null, null);
+		Assert.Equal(CANNON_STATE.ACTIVE, cannon.State);
 		cannon.cannon_ani[1].FireColliderTrigger("holl", Find("Bomb_Collier").GetComponent<Collider>());
 		Assert.Equal(CANNON_STATE.OPEN, cannon.State);
 		Until(() => cannon.State == CANNON_STATE.FIRE, 5);
@@ -526,6 +530,10 @@ public class RunTests : GameTest
 		Assert.False(Hero.break_collider.enabled);
 		Assert.False(Hero.power_collider.enabled);
 		Assert.All(ui.m_gameskill, b => Assert.False(b.isEnabled));
+		// A dark button takes no tap: no skill, no charge spent.
+		SkillButton(3).SendMessage("OnClick");
+		Assert.False(Hero.Get_chrSkill(3));
+		Assert.Equal(0, Data_NetWork.Instance.chr_data[0].skill_count[3]);
 	}
 
 	[Fact]

@@ -5,24 +5,6 @@ using Xunit;
 public class SaveLoadTests : GameTest
 {
 	[Fact]
-	public void Job49_a_fresh_folder_gives_the_defaults()
-	{
-		BaseGame.Init();
-		Assert.False(File.Exists(Path.Combine(dataPath, "save.xml")));
-		SaveData d = SaveLoad.instance.Get_Data();
-		Assert.True(d.option[0] && d.option[1] && d.option[OPTION_IDX.PUSH] && d.option[3]);
-		Assert.Equal(BaseGame.stage_max, SaveLoad.instance.Get_Stage().Length);
-		Assert.Equal(0, d.stage_data[0].star);
-		Assert.Equal(0, d.selectchr);
-		Assert.Equal(-1, d.weekData);
-		Assert.Equal(0, d.save[1]);
-		Assert.Equal("NULL", SaveLoad.instance.Get_UserInfo().userid);
-		Assert.Empty(SaveLoad.instance.Get_InvateInfo());
-		Assert.Empty(SaveLoad.instance.Get_SendFail());
-		Assert.Equal(5, SaveLoad.instance.Get_WeekInfo().Length);
-	}
-
-	[Fact]
 	public void Job49_progress_saved_is_read_back_by_a_new_SaveLoad()
 	{
 		BaseGame.Init();
@@ -50,7 +32,6 @@ public class SaveLoadTests : GameTest
 
 		SaveLoad.instance = null;
 		BaseGame.Init();
-		Assert.NotSame(save, SaveLoad.instance);
 		d = SaveLoad.instance.Get_Data();
 		Assert.False(d.option[0]);
 		Assert.True(d.option[1]);

@@ -25,7 +25,6 @@ namespace GameServer
 		public Dictionary<int, int[]> WeekBest = new Dictionary<int, int[]>();
 		public DateTime AttendDay; public int AttendCount;
 		public bool Tuto, Rev, Push = true;
-		public string PushToken = "";
 		public List<Mail> Mails = new List<Mail>();
 		public Dictionary<string, long> SentPunch = new Dictionary<string, long>(); // friend -> epoch s when a fist may be sent again
 		public Dictionary<string, long> Invited = new Dictionary<string, long>();   // friend -> epoch s of the invite
@@ -203,9 +202,6 @@ namespace GameServer
 					return f["ATKN"] != "" ? R("STATUS", 0) : Err(INVALID_KAKAO_TOKEN);
 				case "/acc/login":
 					return Login(f, now, wk);
-				case "/acc/pushToken":
-					if (Users.TryGetValue(f["ID"], out User p)) p.PushToken = f["TOKEN"];
-					return R();
 			}
 			if (!Users.TryGetValue(f["ID"], out User u) || f["SK"] != u.SK.ToString()) return Err(WRONG_SESSION_KEY);
 			if (f.All("WK").Count > 0 && f.Int("WK") != wk) return Err(WRONG_WEEK);
@@ -245,8 +241,6 @@ namespace GameServer
 					List<object> ac = WeekGoals(wk).Select((g, i) => (object)O("AIDX", i, "TID", g[0], "AID", g[1], "VL", g[2], "RWID", g[3], "RWVL", g[4])).ToList();
 					return R("MS", ms, "AC", ac);
 				}
-				case "/acc/achList":
-					return R("WK", wk, "AID", u.AchGot.Where(k => k / 10 == wk).Select(k => k % 10).OrderBy(k => k).ToList());
 				case "/acc/achRw":
 				{
 					int slot = f.Int("AIDX");
@@ -285,8 +279,6 @@ namespace GameServer
 					Grant(u, chid, itid, itcnt);
 					return Shop(u, now, itid, itcnt, "NOW", (int)now, "INVCNT", u.InvCnt, "INVRIDX", tier);
 				}
-				case "/fr/invRw":
-					return Shop(u, now, 0, 0);
 				case "/fr/invList":
 					return R("F", u.Invited.Where(e => e.Value + InviteGap > now).Select(e => (object)O("FID", e.Key, "IDT", (int)(e.Value + InviteGap - now))).ToList());
 				case "/mail/list":
@@ -311,8 +303,6 @@ namespace GameServer
 					return Buy(u, f, now, chid);
 				case "/shop/buyGoogleProd":
 					return BuyStore(u, f["PURCHASE"], now, chid);
-				case "/shop/buyAppProd":
-					return BuyStore(u, f["RECEIPT"], now, chid);
 				case "/acc/tutoRw":
 					// Granted once; a resend names the same reward without paying it again.
 					if (!u.Tuto) { u.Tuto = true; Grant(u, chid, 100, 5); }

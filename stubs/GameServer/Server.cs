@@ -88,11 +88,12 @@ namespace GameServer
 
 		void Serve(HttpListenerContext ctx)
 		{
-			// The game keeps its own URL path: "/kfb/acc/login.kfb" -> "/acc/login".
+			// The game keeps its own URL path: its first segment and its extension are dropped.
 			string path = ctx.Request.Url.AbsolutePath;
-			int k = path.IndexOf("/kfb/", StringComparison.Ordinal);
-			if (k >= 0) path = path.Substring(k + 4);
-			if (path.EndsWith(".kfb")) path = path.Substring(0, path.Length - 4);
+			int k = path.IndexOf('/', 1);
+			if (k > 0) path = path.Substring(k);
+			int dot = path.LastIndexOf('.');
+			if (dot > 0) path = path.Substring(0, dot);
 
 			string body = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
 			Form form = new Form(ctx.Request.Url.Query.TrimStart('?') + "&" + body);

@@ -28,10 +28,12 @@ public class UIButtonMessage : MonoBehaviour
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
 
-	// Sends functionName, with this button's object, to the target (or this object).
+	// Sends functionName, with this button's object, to the target (or this object); a disabled
+	// UIButton receives no click.
 	void OnClick()
 	{
-		if (!enabled || string.IsNullOrEmpty(functionName)) return;
+		UIButton button = GetComponent<UIButton>();
+		if (!enabled || string.IsNullOrEmpty(functionName) || (button != null && !button.isEnabled)) return;
 		(target != null ? target : gameObject).SendMessage(functionName, gameObject);
 	}
 }
