@@ -238,10 +238,11 @@ public class Game_Mgmt : MonoBehaviour {
         MISSION_TYPE _type = (MISSION_TYPE)UnityEngine.Random.Range(100, 114);
         if( _index == 1 ) {
             if( _type == MISSION_TYPE.S_TIME_LIMITE ) {
-                // A time-limit roll for slot 1 becomes an empty mission with goal 0.
+                // A time-limit roll or re-roll for slot 1 becomes an empty mission with goal 0.
                 _type = MISSION_TYPE.S_NULL;
             } else if( BaseGame.mission[0].type == _type ) {
                 _type = (MISSION_TYPE)Util.Except_Random( 100, 114, (int)BaseGame.mission[0].type );
+                if( _type == MISSION_TYPE.S_TIME_LIMITE ) _type = MISSION_TYPE.S_NULL;
             }
         }
         switch( _type ) {

@@ -684,10 +684,11 @@ public class menu_popup : MonoBehaviour
 				if (message_state == MESSAGE_PSTATE.CHR_UP_SUCCESS) {
 					popup_text_sub.text = string.Format("{0}",Text_Game.text[TEXT_DEF.POPUP_07]);
 				}
-				else if (message_state == MESSAGE_PSTATE.ITEM_UP_SUCCESS) {
+				else if (message_state == MESSAGE_PSTATE.ITEM_UP_SUCCESS || message_state == MESSAGE_PSTATE.PET_UP_SUCCESS) {
 					popup_text_sub.text = string.Format("{0}",Text_Game.text[TEXT_DEF.POPUP_08]);
 				}
-				else if (message_state == MESSAGE_PSTATE.CHR_BUY_SUCCESS || message_state == MESSAGE_PSTATE.ITEM_BUY_SUCCESS) {
+				else if (message_state == MESSAGE_PSTATE.CHR_BUY_SUCCESS || message_state == MESSAGE_PSTATE.ITEM_BUY_SUCCESS
+					|| message_state == MESSAGE_PSTATE.PET_BUY_SUCCESS) {
 					popup_text_sub.text = string.Format("{0}", Text_Game.text[TEXT_DEF.POPUP_BUY_FINISH]);
 				}
 			}

@@ -151,6 +151,7 @@ public class menu_urlview : MonoBehaviour
 		{
 			_obj.mainTexture = Util_Game.Get_NormalImg();
 			Change_State(URLLOAD_STATE.FAIL);
+			www.Dispose();
 			yield break;	// Error
 		}
 		

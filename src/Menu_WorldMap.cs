@@ -38,7 +38,8 @@ public class menu_worldmap : MonoBehaviour {
 	}
 	
     /// <summary>
-    /// On resume, a saved LIMIT step means the store page was opened, so the reward is requested.
+    /// On resume, a saved LIMIT step means the store page was opened, so the reward is requested
+    /// while REV is false.
     /// </summary>
     void OnApplicationPause(bool pause) {
         if(pause)
@@ -47,7 +48,7 @@ public class menu_worldmap : MonoBehaviour {
         }
         else
         {
-            if (SaveLoad.instance.Get_Data().save[(int)SAVE_VALUE.SAVE_04_REVIEW] == (int)REVIEW_STEP.LIMIT) {
+            if (Data_NetWork.Instance.logindata.REV == false && SaveLoad.instance.Get_Data().save[(int)SAVE_VALUE.SAVE_04_REVIEW] == (int)REVIEW_STEP.LIMIT) {
                 Change_State(WOLRDMAP_STATE.REVIEW_SEVER);
             }
         }
@@ -187,6 +188,7 @@ public class menu_worldmap : MonoBehaviour {
         if ((!www.isDone) || (false == string.IsNullOrEmpty(www.error)))
         {
             worldinfo[_index].texture = _info.texture = Util_Game.Get_NormalImg();
+            www.Dispose();
             yield break; // Error
         }
 

@@ -667,9 +667,9 @@ public class NMRequest {
         string url = qaURL + play_finish + extensionPath;
 
         string id = Util_Setting.Get_UserId();
-        // Used only when no login data exists yet. Once logindata is set, the SK and WK it holds
-        // replace these defaults, so a finish report can still be posted without a session.
-        int sk = 93677340;
+        // Used only when no login data exists yet: no session key is sent, so the server refuses the
+        // report. Once logindata is set, the SK and WK it holds replace these defaults.
+        int sk = 0;
         int wk = 0;
         if (Data_NetWork.Instance.logindata != null)
         {

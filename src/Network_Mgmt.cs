@@ -263,7 +263,7 @@ public class Network_Mgmt : MonoBehaviour
 
 		if (_process == NET_PROCESS.DATAERROR || _process == NET_PROCESS.TIMEOUT || _process == NET_PROCESS.CONNECTERROR)
 		{
-			if (retrycount > 0)
+			if (retrycount > 1)
 			{
 				this.Set_ErrorAction(_process);
 			}
@@ -271,6 +271,8 @@ public class Network_Mgmt : MonoBehaviour
 			{
 				if (_process == NET_PROCESS.CONNECTERROR || _process == NET_PROCESS.TIMEOUT)
 				{
+					// The retry subscribes the caller again, so its first subscription goes here.
+					this.Event_Minus();
 					this.Retry_netprocess();
 				}
 				else
@@ -295,6 +297,7 @@ public class Network_Mgmt : MonoBehaviour
 
 	private void Set_ErrorAction(NET_PROCESS _process)
 	{
+		retrycount = 0;
 		Util_Game.Set_LoadingImg(false);
 
 		if (this.state_event != null)
@@ -426,8 +429,6 @@ public class Network_Mgmt : MonoBehaviour
 		string _str_token = Data_NetWork.Instance.kakao_acctoken;
 		string _str_userid = Util_Setting.Get_UserId();
 		string _str_kakaoverstr = Util_Setting.Get_KakaoVer();
-
-		this.set_netprocess(NET_STATE.ACC_KAKAOTKN, NET_PROCESS.START);
 
 		StartCoroutine(_nmrequest.Net_Acckakaotkn(_str_token, _str_userid, _str_kakaoverstr, new NMRequestCallback(CALLBACK_ACCKAKAOTKN)));
 	}

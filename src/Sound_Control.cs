@@ -352,7 +352,9 @@ public class Sound_Control : MonoBehaviour {
 	}
 	public void Play_SoundOff(){
 		Stop_Sound();
-		audio_music_main.volume = 0;
+		_fadeBgm = false;
+		audio_music.volume = 0;
+		audio_music2.volume = 0;
 		audio_loop.volume = 0;
 	}
 	public void Stop_Sound(){
@@ -364,7 +366,9 @@ public class Sound_Control : MonoBehaviour {
 		audio_effect[_index].Stop();
 	}
 	public void Stop_Music(){
-		audio_music_main.Stop();
+		_fadeBgm = false;
+		audio_music.Stop();
+		audio_music2.Stop();
 	}
 	public void Pause_Play(){
 		for(int ii=0; ii<audio_effect.Length; ii++){

@@ -404,7 +404,7 @@ public class Text_Game
 			_str = "채팅방 정보를 찾을 수 없습니다."; 
 			break;
 		case KAKAO_STATUS.UNSUPPORTED_DEVICE : 
-			_str = "메시지 수신을 차단한 사용자입니다."; 
+			_str = "지원하지 않는 기기입니다."; 
 			break;
 
 

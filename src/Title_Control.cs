@@ -69,7 +69,8 @@ public class Title_Control : MonoBehaviour {
 			NativeHelper.Instance.Request(KakaoAction.LocalUser);
 			break;
 		case TITLE_STATE.KAKAO_LOGIN_SUCCESS:
-			_isTokenCheck = true;
+			// _isTokenCheck starts true and is cleared by KAKAO_TRYGETTOKEN, so a retry after a
+			// refused token check goes on to friends and login without checking again.
 			Change_State(TITLE_STATE.KAKAO_LOCALUSER);
 			break;
 		case TITLE_STATE.KAKAO_LOGIN_FAIL:
@@ -176,7 +177,7 @@ public class Title_Control : MonoBehaviour {
 	}
 	public void Next_Scene(){
 	}
-	bool _isTokenCheck = false;
+	bool _isTokenCheck = true;
 	void Event_Kakao(KAKAO_STATE _state, string _string){
 		// The handler is removed on every callback, so each Kakao request needs a fresh
 		// Set_KakaoDelegate call.

@@ -25,8 +25,7 @@ public class Ui_Control : MonoBehaviour {
 
 	public void	Set_UiActive(UI_STATE _state, bool _isActive)
 	{
-		// Indexes by UI_STATE ordinal. m_uiObj must be ordered to match the enum, and this order
-		// differs from _name.
+		// Indexes by UI_STATE ordinal, so the enum must follow the _name order, as m_uiObj does.
 		m_uiObj[((int)_state)].SetActive(_isActive);
 	}
 

@@ -19,25 +19,23 @@ public class Util_Chr : MonoBehaviour
     //캐릭터 스킬 //light,call,big,fire
     public static void Action_Skill(int _index)
     {
-        // Outside the GAME state, no skill count is spent. The count and the used-item tally are
-        // charged even when Uset_GameSkill returns early because the skill is already active or
-        // the hero is dead.
-        if (BaseGame.game_state == GAME_STATE.GAME)
+        // Outside the GAME state, no skill count is spent, nor when Uset_GameSkill refuses because
+        // the skill is already active or the hero is dead.
+        if (BaseGame.game_state == GAME_STATE.GAME && Uset_GameSkill(_index))
         {
-            Uset_GameSkill(_index);
             Data_NetWork.Instance.chr_data[BaseGame.sel_chr].skill_count[_index]--;
             // Skill item ids are the skill index plus 400.
             Util_Game.Plus_GameUseItem(_index+ 400,1);
         }
     }
-    public static void Uset_GameSkill(int _index)
+    public static bool Uset_GameSkill(int _index)
     {
         // Blocks a second use while the same skill is active, and any use while the hero is dying
-        // or dead.
+        // or dead; false then, so nothing is spent.
         if (BaseGame.chrscript.Get_chrSkill(_index) 
             || BaseGame.chrscript.Chr_State == CHR_STATE.DIE_IDLE 
             || BaseGame.chrscript.Chr_State == CHR_STATE.DIE)
-            return;
+            return false;
 
         if (_index == 0)        //light
         {
@@ -61,6 +59,7 @@ public class Util_Chr : MonoBehaviour
             BaseGame.chrscript.Set_ActiveChrSkill(CHR_SKILL.FAR_ATTACK, true);
             BaseGame.sound.Play_MultySound((CM_SOUND)(34 + Util_Game.Get_ChrSoundIndex(BaseGame.sel_chr)));
         }
+        return true;
     }
    
      /// <summary>

@@ -1349,7 +1349,7 @@ public class chr_script : MonoBehaviour
                     BaseGame.effectfont.Set_FontEffect(false, myTransform.position, true);
                 }
             }
-            else if (m_chrSkill[2])
+            else if (m_chrSkill[2] && _tag != "GameEnd_Collier")
             {
                 Change_Energe(Get_EnergeMax() * 0.02f);
             }

@@ -251,9 +251,9 @@ public class effect_font : MonoBehaviour{
 			
 		default:
 			
-			// Repeating the same effect leaves its object untouched; switching first turns off the
-			// previous one.
-			if(_effect != m_saveEffect){
+			// Repeating the effect that is shown leaves its object untouched; switching first turns
+			// off the previous one.
+			if(_effect != m_saveEffect || !m_isActiveEffect){
 				if(m_isActiveEffect)
 					if((int)m_saveEffect > -1)
 						m_effect[(int)m_saveEffect].SetActive(false);

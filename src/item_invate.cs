@@ -63,7 +63,7 @@ public class item_invate : MonoBehaviour {
         if (_isSuccess == false || (string.IsNullOrEmpty(_www.error) == false))
         {            
             _obj.mainTexture = Util_Game.Get_NormalImg();
-
+            _www.Dispose();
             yield break;
         }
 

@@ -79,10 +79,10 @@ public class item_lastrank : MonoBehaviour
             yield return null;
         }
 		
-		// A timed-out request is left undisposed here, unlike the success path.
 		if(!www.isDone || !string.IsNullOrEmpty(www.error))
 		{
 			_obj.mainTexture = Util_Game.Get_NormalImg();
+			www.Dispose();
 			yield break;
 		}
 			

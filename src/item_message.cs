@@ -89,9 +89,9 @@ public class item_message : MonoBehaviour
 		{
 			m_nickname.text = Util_Game.Get_NickName(_friend.nickname);
 			StartCoroutine(load_Image(m_uitexture, _friend.profile_image_url));
-			// With PNABLE off the send button was already hidden above, so this only disables an
-			// invisible button.
-			if(Data_NetWork.Instance.logindata.PNABLE == false && _friend.message_blocked == true)
+			// A friend who blocks messages gets no fist back; with PNABLE off the button is hidden
+			// above anyway.
+			if(Data_NetWork.Instance.logindata.PNABLE == false || _friend.message_blocked == true)
 			{
 				Set_SendBtn(false);
 			}
@@ -129,6 +129,7 @@ public class item_message : MonoBehaviour
 		if(!www.isDone || !string.IsNullOrEmpty(www.error))
 		{
 			_obj.mainTexture = Util_Game.Get_NormalImg();
+			www.Dispose();
 			yield break;
 		}
 		

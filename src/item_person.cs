@@ -43,6 +43,7 @@ public class item_person : MonoBehaviour
 		if(!www.isDone || !string.IsNullOrEmpty(www.error))
         {
             _obj.mainTexture = Util_Game.Get_NormalImg();
+            www.Dispose();
             yield break;
         }
 		

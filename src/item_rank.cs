@@ -146,11 +146,11 @@ public class item_rank : MonoBehaviour
 			// The fallback image is also cached, so a failed picture is not retried for this
 			// entry.
 			m_data.texture = Util_Game.Get_NormalImg();
+			www.Dispose();
 			yield break;
 		}
 			
-		_obj.mainTexture = www.texture;
-		m_data.texture = www.texture;
+		_obj.mainTexture = m_data.texture = www.texture;
 		www.Dispose();
 		www = null;
 	

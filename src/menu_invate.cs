@@ -264,10 +264,12 @@ public class menu_invate : MonoBehaviour {
 			m_invate_slider.sliderValue = 1;
 		else
 		{ 
-			// Worked example: with tiers 5,10,20,30 and current 8 the slider reads 8/30; with
-			// current 4 it reads 4/(30-10) = 0.2.
+			// Up to the second tier the slider reads current/(max - second tier); above it, it rises
+			// evenly from there to 1 at max. Worked example: with tiers 5,10,20,30, current 4 reads
+			// 4/(30-10) = 0.2, 10 reads 0.5 and 20 reads 0.75.
+			float low = (float)invates[1] / (float)(max - invates[1]);
 			if(current > invates[1])
-				m_invate_slider.sliderValue = (float)current / (float)max;
+				m_invate_slider.sliderValue = low + (1f - low) * (current - invates[1]) / (float)(max - invates[1]);
 			else
 				m_invate_slider.sliderValue = (float)current / (float)(max - invates[1]);
 		}

@@ -42,7 +42,7 @@ public class menu_loading : MonoBehaviour {
         {
             // The angle is driven by absolute time at 180 degrees per second, so the spin speed
             // does not depend on frame rate. It is negated to turn clockwise.
-            float elapsed = loading_img.rotation.z + (Time.time * 2.0f) * 90.0f;
+            float elapsed = (Time.time * 2.0f) * 90.0f;
             loading_img.rotation = Quaternion.Euler(0.0f, 0.0f, -elapsed);
         }
     }

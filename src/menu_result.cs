@@ -731,10 +731,13 @@ public class menu_result : MonoBehaviour {
 			Change_State ( RESLUT_STATE.INIT );
 			break;
 		case RESLUT_STATE.SERVER_START:
-			// Retry becomes next stage only when Init_ResultData allowed it; otherwise the same
-			// stage is replayed.
+			// Retry becomes the stage after the one just cleared only when Init_ResultData allowed
+			// it, and only once; otherwise the same stage is replayed.
 			if ( m_isNextStage )
-				BaseGame.game_stage = BaseGame.stage_index;
+			{
+				BaseGame.game_stage = BaseGame.game_stage + 1;
+				m_isNextStage = false;
+			}
 			
 			Network_Mgmt.Instance.Request_Process ( NET_STATE.PLAY_START, Event_NetWork );			
 			break;

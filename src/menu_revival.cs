@@ -366,10 +366,10 @@ public class menu_revival : MonoBehaviour
 		if (!www.isDone || !string.IsNullOrEmpty(www.error))
 		{
 			_obj.mainTexture = Util_Game.Get_NormalImg();
+			www.Dispose();
 			yield break;
 		}
 		_obj.mainTexture = www.texture;
-		// The WWW is disposed only on success; the failure path leaves it undisposed.
 		www.Dispose();
 		www = null;
 		yield return null;

@@ -158,10 +158,10 @@ public class menu_top : MonoBehaviour
 				m_joomuck_plus.text = Util.Convert_TimeText(remainTime);
 				return;
 			}
-			// Overdue time buys further fists: 150 s overdue at 0 fists gives one fist, then 120 s
-			// more gives a second and 30 s remains.
+			// Overdue time buys further fists, each after the wait for the count held then: 150 s
+			// overdue at 0 fists gives one fist, and 30 s of the 180 s wait at 1 fist remains.
 			int plusCount = 1;
-			for (int count = Util_Game.Get_Joomuck(); count < 5; count++)
+			for (int count = Util_Game.Get_Joomuck() + 1; count < 5; count++)
 			{
 				int paddleTime = Update_PaddleTime(count);
 				remainTime += paddleTime;

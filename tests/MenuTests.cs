@@ -177,17 +177,25 @@ public class MenuTests : GameTest
 		Assert.Equal(new[] { "com_icon_fist", "com_icon_fist", "com_icon_fist_off", "com_icon_fist_off", "com_icon_fist_off" }, top.m_Joomuck.Select(s => s.spriteName));
 		Assert.Matches("^1:([0-3][0-9]|40)$", top.m_joomuck_plus.text);   // the 100 s wait, less the seconds logging in took
 
-		// The countdown runs out: a fist is added and the wait for the next one (2 fists: 240 s) starts.
+		// The countdown runs out: a fist is added and the wait for the next one (3 fists: 300 s) starts.
 		Data_NetWork.Instance.joomucktime = Util.Set_BeforeTime(0);
 		Run(25);
 		Assert.Equal(3, Util_Game.Get_Joomuck());
 		Assert.Equal("com_icon_fist", top.m_Joomuck[2].spriteName);
-		Assert.Matches("^(3:5[89]|4:00)$", top.m_joomuck_plus.text);
+		Assert.Matches("^(4:5[89]|5:00)$", top.m_joomuck_plus.text);
 
-		// Long overdue: the 4th due 320 s ago, the 5th 300 s after it: both come at once.
-		Data_NetWork.Instance.joomucktime = Util.Set_BeforeTime(-320);
+		// Long overdue: the 4th due 400 s ago, the 5th 360 s after it: both come at once.
+		Data_NetWork.Instance.joomucktime = Util.Set_BeforeTime(-400);
 		Run(12);
 		Assert.Equal(5, Util_Game.Get_Joomuck());
+
+		// 150 s overdue with none: one fist, and 30 s of the 180 s wait at 1 fist are left.
+		Util_Game.Set_Joomuck(0);
+		Data_NetWork.Instance.joomucktime = Util.Set_BeforeTime(-150);
+		top.Update_Paddle();
+		Run(12);
+		Assert.Equal(1, Util_Game.Get_Joomuck());
+		Assert.Matches("^0:(29|30)$", top.m_joomuck_plus.text);
 	}
 
 	[Fact]

@@ -183,6 +183,17 @@ public class ResultTests : GameTest
 	}
 
 	[Fact]
+	public void Job44_next_after_an_earlier_stage_is_the_stage_after_it()
+	{
+		lock (server) for (int i = 0; i < 4; i++) server.UserOf("u1").Best[i] = server.UserOf("u1").BestPass[i] = 20000;
+		RunToResult(1, true);
+		Assert.Equal(4, BaseGame.stage_index);
+		Assert.Equal("다음관문", Result.m_btn_retrylabel.text);
+		Result.SendMessage("Set_Result_Retry");
+		Assert.Equal(2, BaseGame.game_stage);
+	}
+
+	[Fact]
 	public void Job44_a_wrong_game_key_shows_its_message_and_goes_to_the_menu()
 	{
 		StartRun();

@@ -15,23 +15,26 @@ public class RewardTests : GameTest
 	{
 		GameServer.User ann1 = server.UserOf("f1");
 		Me1.Mails.Add(new GameServer.Mail { KEY = 50, FID = "f1", ITID = 300, CNT = 1 });   // a fist from Ann
-		LoginIdle();
-		Assert.Equal(4, Data_NetWork.Instance.logindata.MAILCNT);
+		Me1.Mails.Add(new GameServer.Mail { KEY = 51, FID = "f2", ITID = 300, CNT = 1 });   // and one from Bob, who blocks messages
+		LoginIdle(Me.Replace("\"Bob\",", "\"Bob\",\"message_blocked\":true,"));
+		Assert.Equal(5, Data_NetWork.Instance.logindata.MAILCNT);
 
 		Find("11_menu_bottom").SendMessage("Set_Message");
-		Until(() => Find("message_item_3") != null);
+		Until(() => Find("message_item_4") != null);
 		Assert.True(Shown("16_menu_message"));
 		item_message welcome = Get<item_message>("message_item_0"), ann = Get<item_message>("message_item_3");
 		Assert.Equal("관리자", welcome.m_nickname.text);
 		Assert.Equal("5", welcome.m_itemvalue.text);
 		Assert.Equal("Ann", ann.m_nickname.text);
+		Assert.True(ann.m_sendbtn.isEnabled);
+		Assert.False(Get<item_message>("message_item_4").m_sendbtn.isEnabled);   // no fist back to Bob
 
 		// Taking the first gift (5 fists): totals from the server, row gone, badge count lowered.
 		welcome.Get_ItemBtn();
 		Until(() => Find("message_item_0") == null);
 		Assert.Equal(Me1.Fists, Util_Game.Get_Joomuck());
 		Assert.Equal(10, Me1.Fists);
-		Assert.Equal(3, Data_NetWork.Instance.logindata.MAILCNT);
+		Assert.Equal(4, Data_NetWork.Instance.logindata.MAILCNT);
 		Until(() => menu_message.Instance.Get_State() == MESSAGE_STATE.WAIT);
 
 		// A mail deleted on the server meanwhile: its popup, the row stays.
@@ -276,5 +279,13 @@ public class RewardTests : GameTest
 		Assert.Equal("reward_font_finished", panel.m_complite_img[0].spriteName);
 		Assert.False(cid.m_sendbtn.isEnabled);
 		Assert.Contains(SaveLoad.instance.Get_InvateInfo(), v => v.id == "f3");
+
+		// The gauge keeps rising past the second tier (5 invites).
+		Data_NetWork.Instance.invate_cnt = 5;
+		panel.Set_MenuInvate();
+		float atTier = panel.m_invate_slider.sliderValue;
+		Data_NetWork.Instance.invate_cnt = 6;
+		panel.Set_MenuInvate();
+		Assert.True(panel.m_invate_slider.sliderValue > atTier);
 	}
 }

@@ -498,6 +498,7 @@ public class RunTests : GameTest
 	public void Job38_the_four_skills()
 	{
 		for (int i = 0; i < 4; i++) Data_NetWork.Instance.chr_data[0].skill_count[i] = 1;   // bought in the menu
+		Data_NetWork.Instance.chr_data[0].skill_count[2] = 2;
 		StartRun();
 		game_ui ui = Get<game_ui>("00_game_ui_panel");
 		Assert.All(ui.m_gameskill, b => Assert.True(b.isEnabled));
@@ -513,6 +514,9 @@ public class RunTests : GameTest
 		// Big body: invincible, and hits heal.
 		SkillButton(2).SendMessage("OnClick");
 		Assert.True(Hero.Chr_Invincible);
+		// A second tap while it lasts starts nothing and spends nothing.
+		SkillButton(2).SendMessage("OnClick");
+		Assert.Equal(1, Data_NetWork.Instance.chr_data[0].skill_count[2]);
 		// Wide punch: its own state and the power collider.
 		SkillButton(0).SendMessage("OnClick");
 		Assert.Equal(CHR_STATE.SKILL_WIDEPUNCH, Hero.Chr_State);
@@ -521,15 +525,16 @@ public class RunTests : GameTest
 		// Call: the pet comes, a fever.
 		SkillButton(1).SendMessage("OnClick");
 		Assert.True(BaseGame.isfever);
-		Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(0, Data_NetWork.Instance.chr_data[0].skill_count[i]));
+		Assert.Equal(new[] { 0, 0, 1, 0 }, Data_NetWork.Instance.chr_data[0].skill_count.Take(4));
 		Assert.Equal(new[] { 400, 401, 402, 403 }, BaseGame.Use_itemlist.Select(u => u.ID).OrderBy(id => id));
+		Assert.All(BaseGame.Use_itemlist, u => Assert.Equal(1, u.CNT));
 
-		// Each lasts its time (5 s at level 0), then ends, and the spent buttons go dark.
+		// Each lasts its time (5 s at level 0), then ends, and the spent buttons go dark; big keeps its charge.
 		Time.timeScale = 5f;
 		Until(() => !Hero.Get_chrSkill(3) && !Hero.Get_chrSkill(0), 80);
 		Assert.False(Hero.break_collider.enabled);
 		Assert.False(Hero.power_collider.enabled);
-		Assert.All(ui.m_gameskill, b => Assert.False(b.isEnabled));
+		Assert.Equal(new[] { false, false, true, false }, ui.m_gameskill.Select(b => b.isEnabled));
 		// A dark button takes no tap: no skill, no charge spent.
 		SkillButton(3).SendMessage("OnClick");
 		Assert.False(Hero.Get_chrSkill(3));

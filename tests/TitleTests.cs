@@ -96,6 +96,14 @@ public class TitleTests : GameTest
 		Assert.Equal(6000, stage.score);
 		Assert.Equal(2, stage.star);
 
+		// A refused token check: Kakao again, then friends and login without a second check.
+		Restart();
+		server.Refuse["/acc/kakaotkn"] = Server.INVALID_KAKAO_TOKEN;
+		sent = Paths().Count;
+		LoginToMenu();
+		Assert.Equal(new[] { "/acc/notice", "/acc/kakaotkn", "/acc/login" }, Paths().Skip(sent).Take(3));
+		server.Refuse.Clear();
+
 		Restart();
 		server.MinVersion = new Version(9, 0, 0);
 		sent = Paths().Count;
@@ -184,7 +192,7 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void Job50_a_request_shows_the_spinner_times_out_at_9_s_and_OK_retries()
+	public void Job50_a_request_shows_the_spinner_times_out_at_9_s_retries_once_then_OK_retries()
 	{
 		server.Hang.Add("/acc/login");
 		Launch();
@@ -199,13 +207,19 @@ public class TitleTests : GameTest
 			Run(16);
 			Assert.True(Shown("51_menu_loading"));
 			Assert.Equal(MESSAGE_PSTATE.INIT, Popup());
+			// At 9 s the request is sent once more by itself, the spinner still turning; it too times out.
+			Run(4);
+			Assert.True(Shown("51_menu_loading"));
+			Assert.Equal(MESSAGE_PSTATE.INIT, Popup());
+			Run(14);
 			Until(() => Popup() == MESSAGE_PSTATE.NET_NOTCONNECT, 3);
 			Assert.False(Shown("51_menu_loading"));
 			EngineHost.step = 0.02f;
 			lock (server) server.Hang.Clear();
 			Find("50_menu_popup").SendMessage("Set_Ok");
+			Assert.True(Shown("51_menu_loading"));
 			Until(InMenu);
-			Assert.Equal(2, Paths().Count(p => p == "/acc/login"));
+			Assert.Equal(3, Paths().Count(p => p == "/acc/login"));
 		}
 		finally
 		{

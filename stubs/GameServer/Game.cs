@@ -99,10 +99,10 @@ namespace GameServer
 		static int Chr(int chid) => Math.Clamp(chid - 600, 0, 2);
 		static int Gap(int fists) => Math.Min(120 + 60 * fists, 360); // wait for the next fist, as menu_top counts it
 
-		// A fist that falls due while holding n starts the wait Gap(n) for the next one, as menu_top does.
+		// A fist that falls due brings the count to n and starts the wait Gap(n) for the next one, as menu_top does.
 		static void Refill(User u, long now)
 		{
-			while (u.Fists < 5 && now >= u.FistDue) { u.FistDue += Gap(u.Fists); u.Fists++; }
+			while (u.Fists < 5 && now >= u.FistDue) { u.Fists++; u.FistDue += Gap(u.Fists); }
 		}
 		static int Pndt(User u, long now) => u.Fists < 5 ? (int)(u.FistDue - now) : 0;
 
