@@ -1324,12 +1324,12 @@ public class Network_Mgmt : MonoBehaviour
 	{
 		int _charkey = SaveLoad.instance.Get_Data().selectchr;
 
-		int stagenum = _charkey + 600;
+		int chid = _charkey + 600;
 		int stagekey = BaseGame.game_stage;
 		int petkey = (int)BaseGame.sel_pet + 700;
 		int level = Data_NetWork.Instance.chr_data[_charkey].level;
 
-		StartCoroutine(_nmrequest.Net_Playstart(stagekey, stagenum, level, petkey, new NMRequestCallback(CALLBACK_PLAYSTART)));
+		StartCoroutine(_nmrequest.Net_Playstart(stagekey, chid, level, petkey, new NMRequestCallback(CALLBACK_PLAYSTART)));
 	}
 
 	private void CALLBACK_PLAYSTART(WWW www)
