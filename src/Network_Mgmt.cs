@@ -547,20 +547,20 @@ public class Network_Mgmt : MonoBehaviour
 		
 		int _chrcount = logindata.CH.Count;
 		int _subcount = 0;
-		int _levelcount = 0;
+		int _chrindex = 0;
 		int _itemcode = 0;
 
 		for (int i = 0; i < _chrcount; i++)
 		{
-			_levelcount = logindata.CH[i].ID - 600;
-			Data_NetWork.Instance.chr_data[_levelcount].level = logindata.CH[i].LV;
+			_chrindex = logindata.CH[i].ID - 600;
+			Data_NetWork.Instance.chr_data[_chrindex].level = logindata.CH[i].LV;
 
 			_subcount = logindata.CH[i].EQ.Count;
 
 			for (int j = 0; j < _subcount; j++)
 			{
 				_itemcode = logindata.CH[i].EQ[j].ID - 500;
-				Data_NetWork.Instance.chr_data[_levelcount].item_level[_itemcode] = logindata.CH[i].EQ[j].LV;
+				Data_NetWork.Instance.chr_data[_chrindex].item_level[_itemcode] = logindata.CH[i].EQ[j].LV;
 			}
 
 			_subcount = logindata.CH[i].SKL.Count;
@@ -568,8 +568,8 @@ public class Network_Mgmt : MonoBehaviour
 			for (int j = 0; j < _subcount; j++)
 			{
 				_itemcode = logindata.CH[i].SKL[j].ID - 400;
-				Data_NetWork.Instance.chr_data[_levelcount].skill_level[_itemcode] = logindata.CH[i].SKL[j].LV;
-				Data_NetWork.Instance.chr_data[_levelcount].skill_count[_itemcode] = logindata.CH[i].SKL[j].CNT;
+				Data_NetWork.Instance.chr_data[_chrindex].skill_level[_itemcode] = logindata.CH[i].SKL[j].LV;
+				Data_NetWork.Instance.chr_data[_chrindex].skill_count[_itemcode] = logindata.CH[i].SKL[j].CNT;
 			}
 		}
 
