@@ -307,9 +307,8 @@ public class NWParser  {
 	public int parseRcFromJsonString(string jsonString) {
 
 		SimpleJSON.JSONNode root = SimpleJSON.JSON.Parse(jsonString);
-		int rc = root["RC"].AsInt;
 
-		return rc;
+		return root["RC"].AsInt;
 	}
 	#endregion
 
@@ -414,9 +413,7 @@ public class NWParser  {
 				
 				// Each AID element is a plain integer rather than an object, unlike the other
 				// lists.
-				int tNode = root["AID"][i].AsInt;
-
-				ob.AID.Add(tNode);
+				ob.AID.Add(root["AID"][i].AsInt);
 			}
 
 
