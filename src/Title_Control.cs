@@ -206,8 +206,8 @@ public class Title_Control : MonoBehaviour {
 				if(SaveLoad.instance.Get_UserInfo().hashed_talk_user_id == string.Empty)
 					Change_State(TITLE_STATE.SERVER_LOGIN);
 				else Change_State(TITLE_STATE.SERVER_TOKEN);
-			}else if(NativeHelper.error.status == -1000)Change_State(TITLE_STATE.KAKAO_TRYGETTOKEN);
-			else if(NativeHelper.error.status == -400){
+			}else if(NativeHelper.error.status == (int)KAKAO_STATUS.KAServerErrorNotAuthorized)Change_State(TITLE_STATE.KAKAO_TRYGETTOKEN);
+			else if(NativeHelper.error.status == (int)KAKAO_STATUS.KAServerErrorInvaildGrant){
 				string userid = SaveLoad.instance.Get_UserInfo().userid;
 				SaveLoad.instance.Init_UserInfo();
 				SaveLoad.instance.Get_UserInfo().userid = userid;
