@@ -21,7 +21,7 @@ public class SaveData
 	public List<Invate_Info> invateinfo = new List<Invate_Info>();
 	public List<Invate_Info> sendinfo = new List<Invate_Info>();
 	public List<SendFail_Info> sendfail = new List<SendFail_Info>();
-	public Weekms_Info[] weekinfo = new Weekms_Info[5];
+	public Weekms_Info[] weekinfo = new Weekms_Info[BaseGame.weekms_count];
 
 	public SaveData()
 	{
@@ -94,7 +94,7 @@ public class SaveLoad
 	{
 		foreach(MS_DATA a in _data.MS)
 			m_data.stage_data[a.GN].data = new int[] { a.MID, a.VL, a.RWID, a.RWVL, a.MID2, a.VL2, a.RWID2, a.RWVL2 };
-		m_data.weekinfo = new Weekms_Info[5];
+		m_data.weekinfo = new Weekms_Info[BaseGame.weekms_count];
 		for(int i = 0; i < m_data.weekinfo.Length; i++) m_data.weekinfo[i] = new Weekms_Info();
 		foreach(AC_DATA a in _data.AC)
 			m_data.weekinfo[a.AIDX].data = new int[] { a.TID, a.AID, a.VL, a.RWID, a.RWVL };
