@@ -316,8 +316,8 @@ public class menu_invate : MonoBehaviour {
 			item.transform.localPosition = new Vector3(0,i * m_grid.cellHeight,-0.1f);
 			item.transform.localScale = Vector3.one;
 			item.transform.name = string.Format("invate_item_{0}",m_itemlist.Count);
-			item_invate m_item = item.GetComponent<item_invate>();
-			m_item.Set_MessageItem(invatefriends[i]);
+			item_invate item_script = item.GetComponent<item_invate>();
+			item_script.Set_MessageItem(invatefriends[i]);
 			m_itemlist.Add(item);
 			
 			// Kept equal to the list size, so a later page starts right after the last created
