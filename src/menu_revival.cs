@@ -43,8 +43,7 @@ public class menu_revival : MonoBehaviour
 	{
 		m_icon_pay.spriteName = Util_Game.Get_ItemSpriteName(1);
 		m_label_price.text = $"{Util_Game.Get_ItemPrice(599)}";
-		string invInfo = Data_NetWork.Instance.logindata.INV_INFO;
-		int[] invInfoValues = Util.Get_Split(invInfo);
+		int[] invInfoValues = Util.Get_Split(Data_NetWork.Instance.logindata.INV_INFO);
 		// The second-to-last value of the INV_INFO split is the invite cap; fewer than two values
 		// will index out of range.
 		int invateMax = invInfoValues[invInfoValues.Length - 2];
@@ -165,12 +164,12 @@ public class menu_revival : MonoBehaviour
 				}
 				else
 				{
-					message = $"주먹을 받았습니다.\n무료 부활 아이템 사용가능";
+					message = "주먹을 받았습니다.\n무료 부활 아이템 사용가능";
 				}
 			}
 			else
 			{
-				message = $"무료 부활 아이템 사용가능";
+				message = "무료 부활 아이템 사용가능";
 			}
 			menu_popup.instance.successEvent += Popup_EndEvent;
 			menu_popup.instance.Set_PopupText(MESSAGE_PSTATE.EVENT_MESSAGE, message);
@@ -310,10 +309,9 @@ public class menu_revival : MonoBehaviour
 	private void Event_Kakao(KAKAO_STATE _state, string _str)
 	{
 		NativeHelper.Instance.nativehelperEvent -= Event_Kakao;
-		REVIVAL_STATE state = m_state;
 		// Replies that arrive outside KAKAO_SEND are dropped, but the handler is already removed
 		// either way.
-		if (state == REVIVAL_STATE.KAKAO_SEND)
+		if (m_state == REVIVAL_STATE.KAKAO_SEND)
 		{
 			if (_state == KAKAO_STATE.SUCCESS)
 			{
