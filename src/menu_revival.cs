@@ -256,8 +256,8 @@ public class menu_revival : MonoBehaviour
 
 	private void Set_FreeItem()
 	{
-		// Zero is the NONE value tested elsewhere; taps with no free offer do nothing.
-		if (m_free_type != 0)
+		// Taps with no free offer do nothing.
+		if (m_free_type != FREEITEM_TYPE.NONE)
 		{
 			Change_State(REVIVAL_STATE.POPUP_CONFIRM);
 		}
