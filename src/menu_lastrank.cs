@@ -301,13 +301,10 @@ public class menu_lastrank : MonoBehaviour {
     /// </summary>
     int SortList(RankFrindInfo p1, RankFrindInfo p2)
     {
-        RankFrindInfo d1 = p1;
-        RankFrindInfo d2 = p2;
-
         int result = 0;
-        if (d1.rank < d2.rank)
+        if (p1.rank < p2.rank)
             result = -1;
-        else if (d1.rank > d2.rank)
+        else if (p1.rank > p2.rank)
             result = 1;
         return result;
     }
@@ -382,7 +379,7 @@ public class menu_lastrank : MonoBehaviour {
             _item.transform.parent = m_grid.transform;
             // The y position grows with i times cellHeight. The Reposition call below then lays
             // out the rows again.
-            _item.transform.localPosition = new Vector3(0.0f, ((float)i) * m_grid.cellHeight, -0.1f);
+            _item.transform.localPosition = new Vector3(0.0f, i * m_grid.cellHeight, -0.1f);
             _item.transform.localScale = Vector3.one;
             _item.transform.name = string.Format("{0:000}_item_lastrank_list", Data_NetWork.Instance.lastrankinfo[i].rank);
 
