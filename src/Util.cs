@@ -260,19 +260,19 @@ public class Util : MonoBehaviour
     //자식 알파값 세팅
     public static void Ngui_ChildAlpha(GameObject pRoot, bool _isActive)
     {
-        UISprite[] _spirte_list = (UISprite[])pRoot.GetComponentsInChildren<UISprite>();
+        UISprite[] _spirte_list = pRoot.GetComponentsInChildren<UISprite>();
         foreach(UISprite pSprite in _spirte_list)
         {
             pSprite.alpha = _isActive ? 1 : 0 ;
         }
 
-        UILabel[] _label_list = (UILabel[])pRoot.GetComponentsInChildren<UILabel>();
+        UILabel[] _label_list = pRoot.GetComponentsInChildren<UILabel>();
         foreach (UILabel pLabel in _label_list)
         {
             pLabel.alpha = _isActive ? 1 : 0;
         }
 
-        UITexture[] _texture_list = (UITexture[])pRoot.GetComponentsInChildren<UITexture>();
+        UITexture[] _texture_list = pRoot.GetComponentsInChildren<UITexture>();
         foreach (UITexture pTexture in _texture_list)
         {
             pTexture.alpha = _isActive ? 1 : 0;
