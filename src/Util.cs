@@ -315,7 +315,6 @@ public class Util : MonoBehaviour
         TimeStampConvert timestamp = new TimeStampConvert();
         // The timestamp is divided by 1000, which assumes milliseconds; the result is whole
         // seconds.
-        long svr_time = timestamp.ConvertJavaTimeStamp(System.DateTime.Now) / 1000;
-        return svr_time;
+        return timestamp.ConvertJavaTimeStamp(System.DateTime.Now) / 1000;
     }
 }

@@ -137,11 +137,9 @@ public class Util_Game : MonoBehaviour
 
 	public static int Get_Upgrade_ItemPrice( int _index , int _level )
 	{
-		int level = _level; 
-
 		// Upgrade cost grows linearly with level: upspirce + upepirce * level, e.g. base 100, step
 		// 50, level 3 gives 250. Level is used as given, not offset by one.
-		return Data_Game.instance.datagame[_index].upspirce + Data_Game.instance.datagame[_index].upepirce * level;
+		return Data_Game.instance.datagame[_index].upspirce + Data_Game.instance.datagame[_index].upepirce * _level;
 	}
 
 	// 아틈 즉시 구매 가격
@@ -371,8 +369,7 @@ public class Util_Game : MonoBehaviour
 	public static int Get_ChrSoundIndex (int _index )
 	{
 		// Each character owns a block of 8 sound slots: character 2 starts at 16.
-		int cnt = _index * 8;
-		return cnt;
+		return _index * 8;
 	}
 
 	// 미션 진행 표시
@@ -434,15 +431,13 @@ public class Util_Game : MonoBehaviour
 	// 아이템 레벨
 	public static int Get_ChrItemlevel(int _selchr, int _index)
 	{
-		int level =  Data_NetWork.Instance.chr_data[_selchr].item_level[_index];
-		return level;
+		return Data_NetWork.Instance.chr_data[_selchr].item_level[_index];
 	}
 	
 	// 스킬 레벨
 	public static int Get_ChrSkilllevel(int _selchr, int _index)
 	{
-		int level =  Data_NetWork.Instance.chr_data[_selchr].skill_level[_index];
-		return level;
+		return Data_NetWork.Instance.chr_data[_selchr].skill_level[_index];
 	}
 	
 	// 펫 레벨
@@ -464,8 +459,7 @@ public class Util_Game : MonoBehaviour
 	// 레벨
 	public static int Get_Chrlevel(int _selchr)
 	{
-		int level =  Data_NetWork.Instance.chr_data[_selchr].level;
-		return level;
+		return Data_NetWork.Instance.chr_data[_selchr].level;
 	}
 	
 	// 선택 아이템 얻기
