@@ -50,7 +50,7 @@ public static partial class Scenes
 		Fill(message);
 
 		menu_wmission wmission = Panel<menu_wmission>(ui, "17_menu_wmission");
-		wmission.gameobj = Objs(wmission.gameObject, "gameobj", 5);   // the weekly goals
+		wmission.gameobj = Objs(wmission.gameObject, "gameobj", BaseGame.weekms_count);   // the weekly goals
 		foreach (GameObject goal in wmission.gameobj)
 		{
 			Sprites(goal, "01_mission_state_check", "06_mission_btn_disable", "07_mission_item_img");
@@ -96,7 +96,7 @@ public static partial class Scenes
 		}
 
 		menu_worldmap map = Panel<menu_worldmap>(ui, "30_world_map");
-		map.stage_info = new menu_stage[40];   // BaseGame.stage_max
+		map.stage_info = new menu_stage[BaseGame.stage_max];
 		for (int i = 0; i < map.stage_info.Length; i++)
 		{
 			menu_stage s = map.stage_info[i] = Add<menu_stage>(map.gameObject, "stage_" + i);

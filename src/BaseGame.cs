@@ -66,7 +66,7 @@ public static class BaseGame
 	public static readonly int[] sel_item = new int[shop_count];
 	public static readonly List<IDLV_INFO> Use_itemlist = new List<IDLV_INFO>();
 	public static int myrank, mylastrank;
-	public static readonly int[] weekms_index = new int[5];
+	public static readonly int[] weekms_index = new int[weekms_count];
 
 	// 게임 진행
 	public static Mission[] mission;
