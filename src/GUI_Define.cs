@@ -58,6 +58,10 @@ public enum GAUGE_TYPE {
   BONUS_TIME,
   BONUS_SCORE,
 }
+/// <summary>
+/// Popup parts toggled independently by Set_PopupParts; each value selects one group of widgets in
+/// the shop popups.
+/// </summary>
 public enum POPUP_PARTS {
   BASIC,
   HP,
@@ -77,10 +81,6 @@ public enum POPUPBTN_TYPE {
   OK,
   YES_NO,
 }
-/// <summary>
-/// Popup parts toggled independently by Set_PopupParts; each value selects one group of widgets in
-/// the shop popups.
-/// </summary>
 public enum ITEM_BUY_INOF {
   NONE,
   NO_OWN,
