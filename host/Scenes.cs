@@ -1,7 +1,7 @@
 // The scene table the Unity player would load: for each build index, a method that creates that
 // scene's objects with their scripts, named as the scripts find them, and the references Unity's
 // inspector would have set. No art is built, and labels or sprites only where a script's normal path
-// reads them; the scenes hold the named objects each job looks up (built with Obj, Add, Labels, Fill).
+// reads them; the scenes hold the named objects each script looks up (built with Obj, Add, Labels, Fill).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
