@@ -54,7 +54,7 @@ public class game_luckbag : MonoBehaviour {
 		case LUCKBAG_STATE.INIT:
 			// Random.Range(0,10) yields 0–9, so the front layer is picked for 6–9, four times in
 			// ten.
-			isforwardlayer = ((int)Random.Range(0,10) > 5)?true:false;
+			isforwardlayer = (Random.Range(0,10) > 5)?true:false;
 			if(isforwardlayer == true){
 				myTransform.localPosition = new Vector3(2.0f,0.0f,-0.06f);
 			}else{
@@ -110,14 +110,14 @@ public class game_luckbag : MonoBehaviour {
 		if((clip.frames[frame].eventInfo == "drop_item")&&(m_state == LUCKBAG_STATE.HIT)){
 
 			// Upper bound grows with hits: hitcount 4 gives 0–7, hitcount 8 gives 0–9.
-			int nn = (int)Random.Range(0,6 + (m_luckbag_hitcount / 2));
+			int nn = Random.Range(0,6 + (m_luckbag_hitcount / 2));
 			// After a drop above 1, only type 1 may follow, preventing two special drops in a row.
 			if((m_getitem > 1)&&(nn > 1)){
 				nn = 1;
 			}else if(nn > 7){
-				nn = (int)Random.Range(0,6);
-			}else if((nn == (int)7)&&(BaseGame.game_count[14] > 0)){
-				nn = (int)Random.Range(0,6);
+				nn = Random.Range(0,6);
+			}else if((nn == (int)MAPITEM_TYPE.GAME_ITEM_ORB)&&(BaseGame.game_count[(int)MCOUNT_TYPE.ORB] > 0)){
+				nn = Random.Range(0,6);
 			}
 			m_getitem = nn;
 			
