@@ -15,8 +15,7 @@ public class game_road : MonoBehaviour {
 	
 	private string Get_AniName(ROAD_TYPE _type){
 		// E.g. theme 3 and ROAD_TYPE_02 give "road_03_type_02".
-		string _tmpname = string.Format ("road_{0:00}_type_{1:00}",BaseGame.game_thema,((int)_type + 1));
-		return _tmpname;
+		return string.Format ("road_{0:00}_type_{1:00}",BaseGame.game_thema,((int)_type + 1));
 	}
 	
 	public void Change_State(ROAD_TYPE _type,OBJ_STATE _state){
