@@ -110,18 +110,18 @@ public class game_luckbag : MonoBehaviour {
 		if((clip.frames[frame].eventInfo == "drop_item")&&(m_state == LUCKBAG_STATE.HIT)){
 
 			// Upper bound grows with hits: hitcount 4 gives 0–7, hitcount 8 gives 0–9.
-			int nn = Random.Range(0,6 + (m_luckbag_hitcount / 2));
+			int itemtype = Random.Range(0,6 + (m_luckbag_hitcount / 2));
 			// After a drop above 1, only type 1 may follow, preventing two special drops in a row.
-			if((m_getitem > 1)&&(nn > 1)){
-				nn = 1;
-			}else if(nn > 7){
-				nn = Random.Range(0,6);
-			}else if((nn == (int)MAPITEM_TYPE.GAME_ITEM_ORB)&&(BaseGame.game_count[(int)MCOUNT_TYPE.ORB] > 0)){
-				nn = Random.Range(0,6);
+			if((m_getitem > 1)&&(itemtype > 1)){
+				itemtype = 1;
+			}else if(itemtype > 7){
+				itemtype = Random.Range(0,6);
+			}else if((itemtype == (int)MAPITEM_TYPE.GAME_ITEM_ORB)&&(BaseGame.game_count[(int)MCOUNT_TYPE.ORB] > 0)){
+				itemtype = Random.Range(0,6);
 			}
-			m_getitem = nn;
+			m_getitem = itemtype;
 			
-			BaseGame.boardcontrol.Create_GameItem(OBJ_KIND.ITEM,nn,myTransform.position,myTransform.localScale);
+			BaseGame.boardcontrol.Create_GameItem(OBJ_KIND.ITEM,itemtype,myTransform.position,myTransform.localScale);
 
 		}
 
