@@ -74,18 +74,18 @@ public class game_wall : MonoBehaviour {
 			start_pos = new Vector3[sub_transform.Length];
 			sub_rigidbody = new Rigidbody[sub_transform.Length];
 			sub_sprite = GetComponentsInChildren<tk2dSprite>();
-			tk2dSprite[] tmp2 = (tk2dSprite[])sub_sprite.Clone();
+			tk2dSprite[] sprite_copy = (tk2dSprite[])sub_sprite.Clone();
 			int getid = 0;
-			for( int i = 0; i < tmp2.Length; i ++){
+			for( int i = 0; i < sprite_copy.Length; i ++){
 				// Each piece's name must end in one digit from 1 to 9, and that digit minus one is
 				// its slot, so "x3" goes to slot 2. Reading from the copy keeps the sprites being
 				// reordered from overwriting those not yet placed. A non-digit last character
 				// throws, and a repeated digit leaves some slot holding a stale sprite.
-				getid = System.Convert.ToInt32( tmp2[i].gameObject.name.Substring(
-						tmp2[i].gameObject.name.Length-1,1)) -1;
-				sub_sprite[ getid ] = tmp2[i];
+				getid = System.Convert.ToInt32( sprite_copy[i].gameObject.name.Substring(
+						sprite_copy[i].gameObject.name.Length-1,1)) -1;
+				sub_sprite[ getid ] = sprite_copy[i];
 			}
-			tmp2 = null;
+			sprite_copy = null;
 		}
 		// Rest positions are taken again on every call, so the pieces must already be back in
 		// place, as the INACTIVE reset leaves them.
