@@ -150,11 +150,11 @@ public class game_wall : MonoBehaviour {
 			// giving the pushed pieces time to start moving.
 			m_checkcnt=-10;
 			collider.enabled = false;
-			int tchr = Util_Game.Get_Chrlevel(BaseGame.sel_chr);
+			int chrlevel = Util_Game.Get_Chrlevel(BaseGame.sel_chr);
 			if(BaseGame.isfever){
 				// Fever uses level 100 for the strongest scatter. At level 10 on the forward
 				// layer, x force is 2.1–5.0 and y is 1.7–2.7.
-				tchr = 100;
+				chrlevel = 100;
 			}
 			float dis;
 			float upp;
@@ -163,14 +163,14 @@ public class game_wall : MonoBehaviour {
 				sub_rigidbody[i].collider.enabled = true;
 				sub_rigidbody[i].WakeUp();
 				if( BaseGame.chrscript.Chr_ForWordLayer){
-					dis = tchr * 0.03f;
-					upp = tchr * 0.02f;
+					dis = chrlevel * 0.03f;
+					upp = chrlevel * 0.02f;
 					sub_rigidbody[i].AddForce( new Vector3( Random.Range(1.8f+dis, 4.7f+dis),
 					                                       Random.Range(1.5f+upp, 2.5f+upp),0));
 					sub_rigidbody[i].AddTorque(new Vector3(	0,0, -Random.Range(10, 120)));
 				}else {
-					dis = tchr * 0.020f;
-					upp = tchr * 0.006f;
+					dis = chrlevel * 0.020f;
+					upp = chrlevel * 0.006f;
 					sub_rigidbody[i].AddForce( new Vector3( Random.Range(1.1f+dis, 2.6f+dis),
 					                                       Random.Range(1.0f+upp, 2.0f+upp),0));
 					sub_rigidbody[i].AddTorque(new Vector3(	0,0, -Random.Range(0, 100)));
