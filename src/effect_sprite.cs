@@ -120,11 +120,11 @@ public class effect_sprite : MonoBehaviour {
 			}
 		}
 		
-		bool m_position =true;
+		bool isforward =true;
 		// Positions deeper than z 3 count as the back layer, which uses smaller offsets and a
 		// half-size effect.
 		if(_pos.z >3f){
-			m_position=false;
+			isforward=false;
 		}
 		
 		if(_isview){
@@ -133,63 +133,63 @@ public class effect_sprite : MonoBehaviour {
 			case EFFECT_BLOCK.WALL_NOR:
 				
 				_pos = new Vector3(_pos.x, _pos.y, _pos.z -0.1f);
-				if(m_position){
+				if(isforward){
 					_pos.y += -0.3f;
 				}else{
 					_pos.y += -0.1f;
 				}
-				View_Effect(gameeffect_index,_pos,m_position,"normal_hit");
+				View_Effect(gameeffect_index,_pos,isforward,"normal_hit");
 				
 				break;
 				
 			case EFFECT_BLOCK.WALL_FEVER:
 
-				if(m_position){
+				if(isforward){
 					_pos = new Vector3(_pos.x +0.3f, _pos.y -0.3f, _pos.z -0.1f);
 				}else{
 					_pos = new Vector3(_pos.x +0.1f, _pos.y -0.1f, _pos.z -0.1f);
 				}
-				View_Effect(gameeffect_index,_pos,m_position,"fever_hit");
+				View_Effect(gameeffect_index,_pos,isforward,"fever_hit");
 
 				break;
 			case EFFECT_BLOCK.WALL_DUST:
 				
 				_pos = new Vector3(_pos.x+0.2f, _pos.y-0.5f, _pos.z+0.01f);
-				View_Effect(gameeffect_index,_pos,m_position,"hit_dust");
+				View_Effect(gameeffect_index,_pos,isforward,"hit_dust");
 				
 				break;
 			case EFFECT_BLOCK.ITEM_NOR:
 
 				_pos = new Vector3(_pos.x, _pos.y, _pos.z -0.01f);
-				View_Effect(gameeffect_index,_pos,m_position,"get_item");
+				View_Effect(gameeffect_index,_pos,isforward,"get_item");
 				
 				break;
 			case EFFECT_BLOCK.ITEM_COIN:
 				
 				_pos = new Vector3(_pos.x, _pos.y, _pos.z -0.01f);
-				View_Effect(gameeffect_index,_pos,m_position,"get_coin");
+				View_Effect(gameeffect_index,_pos,isforward,"get_coin");
 				
 				break;
 			case EFFECT_BLOCK.ITEM_HP:
 				
 				_pos = new Vector3(_pos.x, _pos.y, _pos.z -0.01f);
-				View_Effect(gameeffect_index,_pos,m_position,"hp");
+				View_Effect(gameeffect_index,_pos,isforward,"hp");
 				
 				break;
 			case EFFECT_BLOCK.ITEM_JUMP:
 				
 				_pos = new Vector3(_pos.x, _pos.y, _pos.z -0.01f);
-				View_Effect(gameeffect_index,_pos,m_position,"item_jump");
+				View_Effect(gameeffect_index,_pos,isforward,"item_jump");
 				break;
 			case EFFECT_BLOCK.SKILL_WARP:
 				
 				_pos = new Vector3(_pos.x, _pos.y, _pos.z -0.01f);
-				View_Effect(gameeffect_index,_pos,m_position,"warp");
+				View_Effect(gameeffect_index,_pos,isforward,"warp");
 				break;
 			case EFFECT_BLOCK.TRAP_BOOM:
 				
 				_pos = new Vector3(_pos.x, _pos.y-0.2f, _pos.z -0.01f);
-				View_Effect(gameeffect_index,_pos,m_position,"bomb");
+				View_Effect(gameeffect_index,_pos,isforward,"bomb");
 				break;
 				
 			}
