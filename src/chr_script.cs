@@ -1301,7 +1301,7 @@ public class chr_script : MonoBehaviour
             {
                 _tag = triggerEvent.otherCollider.name;
             }
-            bool _isPower = false;
+            bool _isDamage = false;
             switch (_tag)
             {
                 case "GameEnd_Collier":
@@ -1312,7 +1312,7 @@ public class chr_script : MonoBehaviour
                     break;
                 case "canon_bomb":
                     if (! Get_PowerFull())
-                        _isPower = true;
+                        _isDamage = true;
                     break;
                 case "ball":
                     // Pedal balls are blocked only by invincibility or auto-attack; other balls
@@ -1320,18 +1320,18 @@ public class chr_script : MonoBehaviour
                     if(NGUITools.FindInParents<game_trap>(triggerEvent.otherCollider.gameObject).m_isPedal)
                     {
                         if (! Get_PowerFull())
-                            _isPower = true;
+                            _isDamage = true;
                     }else if(! Get_Power())
-                        _isPower = true;
+                        _isDamage = true;
                     break;
                 default:
                     if (! Get_Power())
-                        _isPower = true;
+                        _isDamage = true;
                     break;
             }
             
             
-            if (_isPower)
+            if (_isDamage)
             {
                 // A shield absorbs a single hit and is then removed. Skill 2 turns every hit into
                 // a 2 percent heal.
