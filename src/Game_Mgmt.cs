@@ -585,7 +585,7 @@ public class Game_Mgmt : MonoBehaviour {
                 Plus_Count( MCOUNT_TYPE.NPC, 1 );
                 // The NPC bonus is 80 when counter slot 1 equals 1 and 40 otherwise, times the pet
                 // multiplier.
-                BaseGame.score_npc += (int)((BaseGame.game_count[1]==1?80:40)*Set_PetScore());
+                BaseGame.score_npc += (int)((BaseGame.game_count[1]==1?80:40)*Get_PetScore());
                 break;
 
         }
@@ -622,7 +622,7 @@ public class Game_Mgmt : MonoBehaviour {
     public int Get_ComboScore() {
         // Example: combo 3 gives (10+4×5)=30. With item level 2 it gets +20%, so 36. The int cast
         // truncates.
-        int _value = (int)((10+(BaseGame.combo_cnt+1)*5)*Set_PetScore());
+        int _value = (int)((10+(BaseGame.combo_cnt+1)*5)*Get_PetScore());
         int _level = Util_Game.Get_ChrItemlevel( BaseGame.sel_chr, 2 );
         if( _level > 0 ) {
             _value += (int)(_value *(0.1f*_level));
@@ -634,7 +634,7 @@ public class Game_Mgmt : MonoBehaviour {
     /// Multiplier is 1 except for the turtle pet during fever, where its ability value at its level
     /// is used.
     /// </summary>
-    private float Set_PetScore() {
+    private float Get_PetScore() {
         float _result = 1;
         if( BaseGame.isfever ) {
             if( BaseGame.sel_pet == PET_TYPE.TURTLE ) {
