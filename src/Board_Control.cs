@@ -304,7 +304,7 @@ public class Board_Control : MonoBehaviour
         Util_Game.Set_GameThema();
 
         // Scene 5 skips course setup, so no chunk is placed there.
-        if (Application.loadedLevel != 5)
+        if (Application.loadedLevel != (int)SCENCE_TYPE.TUTORIAL)
         {
             // A result of -1 means the map root already exists, so its old objects are turned
             // inactive for reuse.

@@ -98,7 +98,7 @@ public class Game_Control : MonoBehaviour
                 break;
             case GAME_STATE.GAME:
                 // Pick one of the two in-game music tracks at random
-                BaseGame.sound.Play_Music((CM_SOUND)(2 + Random.Range(0, 2)), true);
+                BaseGame.sound.Play_Music(CM_SOUND.BGM_INGAME1 + Random.Range(0, 2), true);
                 break;
             case GAME_STATE.GAME_RESULT:
                 if (BaseGame.isGuest)

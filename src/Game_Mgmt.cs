@@ -87,7 +87,7 @@ public class Game_Mgmt : MonoBehaviour {
                 BaseGame.mission[i].init();
                 // Scene 5 has no mission labels, item handling or map effects, so all of that is
                 // skipped there.
-                if( Application.loadedLevel != 5) {
+                if( Application.loadedLevel != (int)SCENCE_TYPE.TUTORIAL) {
                     BaseGame.mission[i].title = GameObject.Find( System.String.Format("{0}3_mission_text_title", i )).GetComponent<UILabel>();
                     BaseGame.mission[i].label = GameObject.Find( System.String.Format("{0}4_mission_text_sub", i )).GetComponent<UILabel>();
                     BaseGame.mission[i].mark = GameObject.Find( System.String.Format("{0}5_mission_mark", i )).GetComponent<UISprite>();
@@ -107,7 +107,7 @@ public class Game_Mgmt : MonoBehaviour {
 
         BaseGame.cntFreeRevival = 0;
 
-        if( Application.loadedLevel != 5) {
+        if( Application.loadedLevel != (int)SCENCE_TYPE.TUTORIAL) {
             Set_MissionData( _isSetmission );
             Util_Game.Init_GameUseItem();
             Set_mission( BaseGame.mission );
@@ -376,7 +376,7 @@ public class Game_Mgmt : MonoBehaviour {
                 Plus_Count( MCOUNT_TYPE.TIME, Time.deltaTime );
                 // Time remaining is the goal minus counter slot 8, the slot this method feeds with
                 // TIME.
-                float _result = BaseGame.mission[_index].type_goal-BaseGame.game_count[8];
+                float _result = BaseGame.mission[_index].type_goal-BaseGame.game_count[(int)MCOUNT_TYPE.TIME];
                 if( _result <= 0 ) {
                     _result = 0;
                     // When time runs out, missions are resolved as if the run continued.
@@ -585,7 +585,7 @@ public class Game_Mgmt : MonoBehaviour {
                 Plus_Count( MCOUNT_TYPE.NPC, 1 );
                 // The NPC bonus is 80 when counter slot 1 equals 1 and 40 otherwise, times the pet
                 // multiplier.
-                BaseGame.score_npc += (int)((BaseGame.game_count[1]==1?80:40)*Get_PetScore());
+                BaseGame.score_npc += (int)((BaseGame.game_count[(int)MCOUNT_TYPE.NPC]==1?80:40)*Get_PetScore());
                 break;
 
         }

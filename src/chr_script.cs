@@ -262,20 +262,20 @@ public class chr_script : MonoBehaviour
                 BaseGame.gamespeed = Chr_Speed*0.7f;
                 // In level 4, each attack costs one energy unless the item in slot 1 or skill 2 is
                 // active.
-                if ((Application.loadedLevel == 4)&&(Util_Game.Check_SelItem(1)==false)&&(m_chrSkill[2] == false))
+                if ((Application.loadedLevel == (int)SCENCE_TYPE.GAME)&&(Util_Game.Check_SelItem(1)==false)&&(m_chrSkill[2] == false))
                     Change_Energe(-1);
                 break;
             case CHR_STATE.SKILL_WIDEPUNCH:
                 Set_ActiveChrSkill(CHR_SKILL.NEAR_ATTACK, true);
                 break;
             case CHR_STATE.RUN:
-                if (Application.loadedLevel == 4)
+                if (Application.loadedLevel == (int)SCENCE_TYPE.GAME)
                 {
                     if(BaseGame.gamespeed_level<5)
                     {
                         // In level 4 the speed level goes up when counter 2 reaches 50 times the
                         // next level, so 50, 100, 150 and so on, up to level 5.
-                        if (BaseGame.game_count[2] >= (BaseGame.gamespeed_level + 1) * 50)
+                        if (BaseGame.game_count[(int)MCOUNT_TYPE.DISTANCE] >= (BaseGame.gamespeed_level + 1) * 50)
                         {
                             BaseGame.gamespeed_level++;
                             BaseGame.effectfont.Set_SpeedEffect(true);
@@ -321,7 +321,7 @@ public class chr_script : MonoBehaviour
                     Chr_Power = false;
                     Set_JumpathData(JUMP_STATE.INIT);
                     camera_script.instance.Set_Shake(CAMERA_STATE.SHAKE_BIG);
-                    BaseGame.sound.Play_MultySound((CM_SOUND)40 + Util_Game.Get_ChrSoundIndex(BaseGame.sel_chr));
+                    BaseGame.sound.Play_MultySound(CM_SOUND.VOI_ABYO_DIE + Util_Game.Get_ChrSoundIndex(BaseGame.sel_chr));
                 }
                 
                 break;
@@ -369,11 +369,11 @@ public class chr_script : MonoBehaviour
                 if(m_jumpstate != JUMP_STATE.INIT)
                     Set_JumpathData(JUMP_STATE.DOWN);
                 camera_script.instance.Set_Shake(CAMERA_STATE.SHAKE_SMALL);
-                BaseGame.sound.Play_MultySound((CM_SOUND)38 + Util_Game.Get_ChrSoundIndex(BaseGame.sel_chr));
+                BaseGame.sound.Play_MultySound(CM_SOUND.VOI_ABYO_DAMAGE + Util_Game.Get_ChrSoundIndex(BaseGame.sel_chr));
                 break;
             case CHR_STATE.FEVER_START:
                 BaseGame.sound.Play_OneShot(CM_SOUND.EFF_FEVER);
-                BaseGame.sound.Play_MultySound((CM_SOUND)39 + Util_Game.Get_ChrSoundIndex(BaseGame.sel_chr));
+                BaseGame.sound.Play_MultySound(CM_SOUND.VOI_ABYO_FEVER + Util_Game.Get_ChrSoundIndex(BaseGame.sel_chr));
                 Set_Fever(true);
                 gamepet.Change_State(PET_STATE.APPEAR);
 
@@ -488,7 +488,7 @@ public class chr_script : MonoBehaviour
         }
         BaseGame.bgcontrol.Set_SkyColor(BaseGame.bgcontrol.Get_SkyIndex(), true);
 
-        if ((_isActive)&&(Application.loadedLevel != 5))
+        if ((_isActive)&&(Application.loadedLevel != (int)SCENCE_TYPE.TUTORIAL))
         {
             Util.SendMessage_UiPanel("00_game_ready", "Show_Fever");
         }
@@ -875,7 +875,7 @@ public class chr_script : MonoBehaviour
         {
             // This relies on PUNCH1, PUNCH2 and KICK being CHR_STATE values 4, 5 and 6;
             // Random.Range with int bounds excludes 3, so one of the three is chosen.
-            Change_ChrState((CHR_STATE)(4 + UnityEngine.Random.Range(0, 3)));
+            Change_ChrState(CHR_STATE.PUNCH1 + UnityEngine.Random.Range(0, 3));
         }
     }
 
