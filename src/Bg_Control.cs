@@ -133,8 +133,7 @@ public class Bg_Control : MonoBehaviour
         if ( wave_obj == null )
         {
             // One speed per layer, which assumes wave_layer is at most 4.
-            float[] speed = { 0.4f, 0.5f, 0.6f, 1.3f };
-            wave_speed = speed;
+            wave_speed = new float[] { 0.4f, 0.5f, 0.6f, 1.3f };
             wave_obj = new Transform[wave_layer, wave_Count];
             wave_MaxSize = new float[wave_layer];
 

@@ -357,8 +357,7 @@ public class Board_Control : MonoBehaviour
         // Picks a chunk type from 0 to the count, other than the last one, so the same chunk never
         // plays twice in a row.
         load_map_type = Util.Except_Random(0, m_mapDataMaxCnt, load_map_type);
-        int mapIndex = BaseGame.load_map_level * 100 + load_map_type;
-        return mapIndex;
+        return BaseGame.load_map_level * 100 + load_map_type;
     }
 
     private void Clear_MapData()

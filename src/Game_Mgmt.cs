@@ -639,8 +639,7 @@ public class Game_Mgmt : MonoBehaviour {
         if( BaseGame.isfever ) {
             if( BaseGame.sel_pet == PET_TYPE.TURTLE ) {
                 int _petlevel = Util_Game.Get_PetLevel( (int)BaseGame.sel_pet );
-                float _petvalue = Util_Game.Get_Ability( (int)BaseGame.sel_pet+700, _petlevel );
-                _result = _petvalue;
+                _result = Util_Game.Get_Ability( (int)BaseGame.sel_pet+700, _petlevel );
             }
         }
         return _result;

@@ -33,39 +33,25 @@ public class Util_Map : MonoBehaviour
         switch ( _gameobject.tag )
         {
             case "deco":
-                game_deco deco = _gameobject.GetComponent<game_deco>();
-
-                return deco;
+                return _gameobject.GetComponent<game_deco>();
 
             case "wall":
-                game_wall wall = _gameobject.GetComponent<game_wall>();
-
-                return wall;
+                return _gameobject.GetComponent<game_wall>();
 
             case "road":
-                game_road road = _gameobject.GetComponent<game_road>();
-
-                return road;
+                return _gameobject.GetComponent<game_road>();
 
             case "item":
-                game_item item = _gameobject.GetComponent<game_item>();
-
-                return item;
+                return _gameobject.GetComponent<game_item>();
 
             case "trap":
-                game_trap trap = _gameobject.GetComponent<game_trap>();
-
-                return trap;
+                return _gameobject.GetComponent<game_trap>();
 
             case "cannon":
-                game_cannon cannon = _gameobject.GetComponent<game_cannon>();
-
-                return cannon;
+                return _gameobject.GetComponent<game_cannon>();
 
             case "event":
-                game_event _event = _gameobject.GetComponent<game_event>();
-
-                return _event;
+                return _gameobject.GetComponent<game_event>();
         }
 
         return null;
@@ -225,8 +211,7 @@ public class Util_Map : MonoBehaviour
     {
         // The order here fixes the root index for each tag, and root_object holds seven slots to
         // match.
-        string[] tagarray = { "road", "deco", "wall", "trap", "cannon", "item", "event"};
-        return tagarray;
+        return new string[] { "road", "deco", "wall", "trap", "cannon", "item", "event"};
     }
 
     /// <summary>

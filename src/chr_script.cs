@@ -925,10 +925,6 @@ public class chr_script : MonoBehaviour
     public void Set_ActiveChrSkill(CHR_SKILL _skill,  bool _isActive)
     {
     
-        // This value is not used below; skill time limits are looked up with i+400 in the INIT
-        // branch.
-        int _skillIndex = (int)_skill+400;
-        
         // INIT has no slot of its own, so it must not index m_chrSkill; it resets all four slots
         // in the switch.
         if (_skill != CHR_SKILL.INIT)
