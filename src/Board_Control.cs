@@ -116,8 +116,8 @@ public class Board_Control : MonoBehaviour
             // setup.
             if (loadinfo.data[i, 2] > 0)
             {
-                subPositions = new Vector3[(int)loadinfo.data[i, 2]];
-                subScales = new Vector3[(int)loadinfo.data[i, 2]];
+                subPositions = new Vector3[loadinfo.data[i, 2]];
+                subScales = new Vector3[loadinfo.data[i, 2]];
                 for (int j = 0; j < loadinfo.data[i, 2]; j++)
                 {
                     subPositions[j] = new Vector3(loadinfo.subpos[i, j, 0], loadinfo.subpos[i, j, 1], loadinfo.subpos[i, j, 2]);
@@ -162,7 +162,7 @@ public class Board_Control : MonoBehaviour
         }
         else
         {
-            Debug.Log(string.Concat(new object[] { "NULL Create_GameObject = ", _sel_kind, " SCALE = ", _pos }));
+            Debug.Log("NULL Create_GameObject = " + _sel_kind + " SCALE = " + _pos);
         }
     }
 
@@ -188,7 +188,7 @@ public class Board_Control : MonoBehaviour
         }
         else
         {
-            Debug.Log(string.Concat(new object[] { "NULL Create_GameObject = ", _sel_kind, " SCALE = ", _pos }));
+            Debug.Log("NULL Create_GameObject = " + _sel_kind + " SCALE = " + _pos);
         }
     }
 
