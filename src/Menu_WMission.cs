@@ -40,7 +40,7 @@ public class menu_wmission : MonoBehaviour {
 
 	void Init_Mission() {
 
-        UISprite spr01, spr02;     UILabel lb01, lb02, lb03;  UISlider sld;
+        UISprite check_sprite, spr02;     UILabel lb01, lb02, lb03;  UISlider sld;
         UISprite i01; UILabel lb05;   UIButton btn;
 
 		bool isSuccess = false;	int[] arr;
@@ -52,7 +52,7 @@ public class menu_wmission : MonoBehaviour {
 			// As used here, data holds [0] title id, [1] sub text id, [2] target count, [3] reward
 			// item id and [4] reward count.
 			arr = info[i].data;			max_check = arr[2]; 
-			spr01 = ObjectTools.findChild( gameobj[i],"01_mission_state_check").GetComponent<UISprite>();
+			check_sprite = ObjectTools.findChild( gameobj[i],"01_mission_state_check").GetComponent<UISprite>();
 			btn = ObjectTools.findChild( gameobj[i],"10_mission_btn_get").GetComponent<UIButton>();
 			spr02 = ObjectTools.findChild( gameobj[i],"06_mission_btn_disable").GetComponent<UISprite>();
 
@@ -91,7 +91,7 @@ public class menu_wmission : MonoBehaviour {
 				Set_GetBtnData(btn,spr02,false);
 			}
 
-			Set_SuccessData(spr01, info[i].success);	
+			Set_SuccessData(check_sprite, info[i].success);	
 
 			i01.spriteName = Util_Game.Get_ItemSpriteName(arr[3]);	
 			lb05.text = string.Format("x{0}",arr[4]);
