@@ -40,7 +40,7 @@ public class menu_wmission : MonoBehaviour {
 
 	void Init_Mission() {
 
-        UISprite check_sprite, spr02;     UILabel lb01, lb02, lb03;  UISlider sld;
+        UISprite check_sprite, disable_sprite;     UILabel lb01, lb02, lb03;  UISlider sld;
         UISprite i01; UILabel lb05;   UIButton btn;
 
 		bool isSuccess = false;	int[] arr;
@@ -54,7 +54,7 @@ public class menu_wmission : MonoBehaviour {
 			arr = info[i].data;			max_check = arr[2]; 
 			check_sprite = ObjectTools.findChild( gameobj[i],"01_mission_state_check").GetComponent<UISprite>();
 			btn = ObjectTools.findChild( gameobj[i],"10_mission_btn_get").GetComponent<UIButton>();
-			spr02 = ObjectTools.findChild( gameobj[i],"06_mission_btn_disable").GetComponent<UISprite>();
+			disable_sprite = ObjectTools.findChild( gameobj[i],"06_mission_btn_disable").GetComponent<UISprite>();
 
 			lb01 = ObjectTools.findChild( gameobj[i],"03_mission_title_text").GetComponent<UILabel>();
 			lb02 = ObjectTools.findChild( gameobj[i],"04_mission_sub_text").GetComponent<UILabel>();
@@ -77,10 +77,10 @@ public class menu_wmission : MonoBehaviour {
 				
 				if(info[i].check == -1)
 				{	isSuccess = true;
-					Set_GetBtnData(btn,spr02,isSuccess);
+					Set_GetBtnData(btn,disable_sprite,isSuccess);
 				}
 				else
-				{	Set_GetBtnData(btn,spr02,false);
+				{	Set_GetBtnData(btn,disable_sprite,false);
 				}
 			}
 			else
@@ -88,7 +88,7 @@ public class menu_wmission : MonoBehaviour {
 				lb03.text = string.Format("{0}/{1}",info[i].check,max_check);
 				// Check 3 with max_check 5 shows "3/5" and a gauge at 0.6.
 				sld.sliderValue = (float)info[i].check/ (float)max_check;
-				Set_GetBtnData(btn,spr02,false);
+				Set_GetBtnData(btn,disable_sprite,false);
 			}
 
 			Set_SuccessData(check_sprite, info[i].success);	
