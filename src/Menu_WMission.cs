@@ -40,7 +40,7 @@ public class menu_wmission : MonoBehaviour {
 
 	void Init_Mission() {
 
-        UISprite check_sprite, disable_sprite;     UILabel title_label, lb02, lb03;  UISlider sld;
+        UISprite check_sprite, disable_sprite;     UILabel title_label, sub_label, lb03;  UISlider sld;
         UISprite i01; UILabel lb05;   UIButton btn;
 
 		bool isSuccess = false;	int[] arr;
@@ -57,7 +57,7 @@ public class menu_wmission : MonoBehaviour {
 			disable_sprite = ObjectTools.findChild( gameobj[i],"06_mission_btn_disable").GetComponent<UISprite>();
 
 			title_label = ObjectTools.findChild( gameobj[i],"03_mission_title_text").GetComponent<UILabel>();
-			lb02 = ObjectTools.findChild( gameobj[i],"04_mission_sub_text").GetComponent<UILabel>();
+			sub_label = ObjectTools.findChild( gameobj[i],"04_mission_sub_text").GetComponent<UILabel>();
 			lb03 = ObjectTools.findChild( gameobj[i],"05_mission_gauge_value").GetComponent<UILabel>();
 			sld = ObjectTools.findChild( gameobj[i],"05_mission_gauge").GetComponent<UISlider>();
 
@@ -65,7 +65,7 @@ public class menu_wmission : MonoBehaviour {
 			lb05 = ObjectTools.findChild(gameobj[i],"07_mission_item_value").GetComponent<UILabel>();
 			
 			title_label.text =	Text_Game.Get_WeekMissionTitle(arr[0]); 
-			lb02.text = Text_Game.Get_WeekMissionSub(arr[1], max_check);
+			sub_label.text = Text_Game.Get_WeekMissionSub(arr[1], max_check);
 
 			// A negative check means the mission is done. -1 means the reward is not yet claimed
 			// (button enabled), and any other negative value shows it disabled. Zero and up is
