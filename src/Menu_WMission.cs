@@ -40,7 +40,7 @@ public class menu_wmission : MonoBehaviour {
 
 	void Init_Mission() {
 
-        UISprite check_sprite, disable_sprite;     UILabel title_label, sub_label, lb03;  UISlider sld;
+        UISprite check_sprite, disable_sprite;     UILabel title_label, sub_label, gauge_label;  UISlider sld;
         UISprite i01; UILabel lb05;   UIButton btn;
 
 		bool isSuccess = false;	int[] arr;
@@ -58,7 +58,7 @@ public class menu_wmission : MonoBehaviour {
 
 			title_label = ObjectTools.findChild( gameobj[i],"03_mission_title_text").GetComponent<UILabel>();
 			sub_label = ObjectTools.findChild( gameobj[i],"04_mission_sub_text").GetComponent<UILabel>();
-			lb03 = ObjectTools.findChild( gameobj[i],"05_mission_gauge_value").GetComponent<UILabel>();
+			gauge_label = ObjectTools.findChild( gameobj[i],"05_mission_gauge_value").GetComponent<UILabel>();
 			sld = ObjectTools.findChild( gameobj[i],"05_mission_gauge").GetComponent<UISlider>();
 
 			i01 = ObjectTools.findChild( gameobj[i],"07_mission_item_img").GetComponent<UISprite>();
@@ -72,7 +72,7 @@ public class menu_wmission : MonoBehaviour {
 			// progress.
 			if(info[i].check < 0)
 			{
-				lb03.text = string.Format("{0}/{1}",max_check,max_check);
+				gauge_label.text = string.Format("{0}/{1}",max_check,max_check);
 				sld.sliderValue = (float)max_check/ (float)max_check;
 				
 				if(info[i].check == -1)
@@ -85,7 +85,7 @@ public class menu_wmission : MonoBehaviour {
 			}
 			else
 			{
-				lb03.text = string.Format("{0}/{1}",info[i].check,max_check);
+				gauge_label.text = string.Format("{0}/{1}",info[i].check,max_check);
 				// Check 3 with max_check 5 shows "3/5" and a gauge at 0.6.
 				sld.sliderValue = (float)info[i].check/ (float)max_check;
 				Set_GetBtnData(btn,disable_sprite,false);
