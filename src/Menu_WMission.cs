@@ -41,7 +41,7 @@ public class menu_wmission : MonoBehaviour {
 	void Init_Mission() {
 
         UISprite check_sprite, disable_sprite;     UILabel title_label, sub_label, gauge_label;  UISlider sld;
-        UISprite i01; UILabel lb05;   UIButton btn;
+        UISprite item_sprite; UILabel lb05;   UIButton btn;
 
 		bool isSuccess = false;	int[] arr;
 		Weekms_Info[] info = SaveLoad.instance.Get_WeekInfo();
@@ -61,7 +61,7 @@ public class menu_wmission : MonoBehaviour {
 			gauge_label = ObjectTools.findChild( gameobj[i],"05_mission_gauge_value").GetComponent<UILabel>();
 			sld = ObjectTools.findChild( gameobj[i],"05_mission_gauge").GetComponent<UISlider>();
 
-			i01 = ObjectTools.findChild( gameobj[i],"07_mission_item_img").GetComponent<UISprite>();
+			item_sprite = ObjectTools.findChild( gameobj[i],"07_mission_item_img").GetComponent<UISprite>();
 			lb05 = ObjectTools.findChild(gameobj[i],"07_mission_item_value").GetComponent<UILabel>();
 			
 			title_label.text =	Text_Game.Get_WeekMissionTitle(arr[0]); 
@@ -93,7 +93,7 @@ public class menu_wmission : MonoBehaviour {
 
 			Set_SuccessData(check_sprite, info[i].success);	
 
-			i01.spriteName = Util_Game.Get_ItemSpriteName(arr[3]);	
+			item_sprite.spriteName = Util_Game.Get_ItemSpriteName(arr[3]);	
 			lb05.text = string.Format("x{0}",arr[4]);
 		}
 	}
