@@ -41,7 +41,7 @@ public class menu_wmission : MonoBehaviour {
 	void Init_Mission() {
 
         UISprite check_sprite, disable_sprite;     UILabel title_label, sub_label, gauge_label;  UISlider sld;
-        UISprite item_sprite; UILabel lb05;   UIButton btn;
+        UISprite item_sprite; UILabel item_label;   UIButton btn;
 
 		bool isSuccess = false;	int[] arr;
 		Weekms_Info[] info = SaveLoad.instance.Get_WeekInfo();
@@ -62,7 +62,7 @@ public class menu_wmission : MonoBehaviour {
 			sld = ObjectTools.findChild( gameobj[i],"05_mission_gauge").GetComponent<UISlider>();
 
 			item_sprite = ObjectTools.findChild( gameobj[i],"07_mission_item_img").GetComponent<UISprite>();
-			lb05 = ObjectTools.findChild(gameobj[i],"07_mission_item_value").GetComponent<UILabel>();
+			item_label = ObjectTools.findChild(gameobj[i],"07_mission_item_value").GetComponent<UILabel>();
 			
 			title_label.text =	Text_Game.Get_WeekMissionTitle(arr[0]); 
 			sub_label.text = Text_Game.Get_WeekMissionSub(arr[1], max_check);
@@ -94,7 +94,7 @@ public class menu_wmission : MonoBehaviour {
 			Set_SuccessData(check_sprite, info[i].success);	
 
 			item_sprite.spriteName = Util_Game.Get_ItemSpriteName(arr[3]);	
-			lb05.text = string.Format("x{0}",arr[4]);
+			item_label.text = string.Format("x{0}",arr[4]);
 		}
 	}
 	
