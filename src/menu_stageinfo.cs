@@ -350,7 +350,7 @@ public class menu_stageinfo : MonoBehaviour
 			GameObject itemObject = (GameObject)UnityEngine.Object.Instantiate(m_item_obj);
 			itemObject.transform.parent = m_grid.transform;
 			// Rows are placed by their absolute index, then Reposition lays out the grid.
-			itemObject.transform.localPosition = new Vector3(0f, (float)i * m_grid.cellHeight, -0.1f);
+			itemObject.transform.localPosition = new Vector3(0f, i * m_grid.cellHeight, -0.1f);
 			itemObject.transform.localScale = Vector3.one;
 			itemObject.transform.name = $"item_person_{m_itemlist.Count}";
 			item_person person = itemObject.GetComponent<item_person>();
