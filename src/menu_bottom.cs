@@ -71,7 +71,7 @@ public class menu_bottom : MonoBehaviour
 	{
 		// Tab index is the game state minus 5, clamped to the last button; states below 5 would
 		// give a negative index.
-		int _State = (int)BaseGame.game_state - 5;
+		int _State = (int)BaseGame.game_state - (int)GAME_STATE.MENU_MAIN;
 		
 		if(_State > btn_back.Length - 1)
 		{

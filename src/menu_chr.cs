@@ -265,7 +265,7 @@ public class menu_chr : MonoBehaviour {
 				
 				// Redraws all four item and skill slots for the new character without staging
 				// them; only a tap on a slot stages a purchase.
-				for(int i = 0;i < 4;i++)
+				for(int i = 0;i < BaseGame.shop_item_gap;i++)
 				{
 						Set_Item(i,false);
 						Set_Skill(i,false);
