@@ -316,8 +316,7 @@ public class menu_stageinfo : MonoBehaviour
 
 	private List<RankFrindInfo> Get_StageFriendInfo(int _stage)
 	{
-		List<RankFrindInfo> list = Data_NetWork.Instance.mainrankinfo.FindAll((RankFrindInfo _info) => _info.cgn == _stage);
-		return list;
+		return Data_NetWork.Instance.mainrankinfo.FindAll((RankFrindInfo _info) => _info.cgn == _stage);
 	}
 
 	private bool Check_Friitem()
@@ -353,8 +352,7 @@ public class menu_stageinfo : MonoBehaviour
 			itemObject.transform.localPosition = new Vector3(0f, i * m_grid.cellHeight, -0.1f);
 			itemObject.transform.localScale = Vector3.one;
 			itemObject.transform.name = $"item_person_{m_itemlist.Count}";
-			item_person person = itemObject.GetComponent<item_person>();
-			person.Set_RankItem(m_stagefri[i]);
+			itemObject.GetComponent<item_person>().Set_RankItem(m_stagefri[i]);
 			m_itemlist.Add(itemObject);
 			current_item_cnt = m_itemlist.Count;
 		}

@@ -151,8 +151,7 @@ public class menu_top : MonoBehaviour
 			long joomucktime = Data_NetWork.Instance.joomucktime;
 			// joomucktime is the epoch second when the next fist is due; DateTime.Now is converted
 			// from milliseconds.
-			long timeLeft = joomucktime - nowTime;
-			long remainTime = timeLeft;
+			long remainTime = joomucktime - nowTime;
 			if (remainTime > 0)
 			{
 				m_joomuck_plus.text = Util.Convert_TimeText(remainTime);
